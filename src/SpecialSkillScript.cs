@@ -1,0 +1,82 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Creates the special skill for the fighter that owns this object, found through the id stored in
+/// its tag.
+/// </summary>
+public class SpecialSkillScript : MonoBehaviour
+{
+    private GLSpecialSkill specialSkillActivator;
+
+    private GLPlayer player;
+
+    // Use this for initialization
+    void Awake()
+    {
+        // Awake runs during Instantiate, before Ready sets the tag on the new object, so the id
+        // here comes from the prefab's tag.
+        int id = Convert.ToInt32(gameObject.tag);
+
+        GLPlayer p = null;
+        GameController.Instance.Players.TryGetValue(id, out p);
+
+        if (p == null)
+        {
+            return;
+        }
+
+        int skillId = p.SpecialSkillId;
+        int specialLvl = p.SpecialLvl;
+
+        // Skill ids 0 to 2 map to power ball, shield and invisible; any other id leaves no skill,
+        // so Fire and Update do nothing.
+        switch (skillId)
+        {
+            case 0:
+                specialSkillActivator = new GLSpecialSkillPowerBall(specialLvl, p);
+                break;
+            case 1:
+                specialSkillActivator = new GLSpecialSkillShield(specialLvl, p);
+                break;
+            case 2:
+                specialSkillActivator = new GLSpecialSkillInvisible(specialLvl, p);
+                break;
+        }
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        if (specialSkillActivator != null)
+        {
+            specialSkillActivator.Update();
+        }
+    }
+
+    public void FireSpecialSkill()
+    {
+        if (player != null)
+        {
+            Debug.Log("special fired " + player.PlayerId);
+        }
+        else
+        {
+            Debug.Log("special fired  null");
+        }
+
+        if (specialSkillActivator != null)
+        {
+            specialSkillActivator.Fire();
+        }
+    }
+
+    public GLSpecialSkill SpecialSkillActivator
+    {
+        get
+        {
+            return specialSkillActivator;
+        }
+    }
+}

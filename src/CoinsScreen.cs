@@ -55,7 +55,7 @@ public class CoinsScreen : MenuScreen
 			try {
 				StoreInventory.BuyItem(vcpack.ItemId);
             } catch (Exception e) {
-                print("SOOMLA/UNITY " + e.Message);
+                Debug.Log("SOOMLA/UNITY " + e.Message);
             }
 		}
 		GUILayout.EndHorizontal();
@@ -73,7 +73,7 @@ public class CoinsScreen : MenuScreen
 			try {
                 StoreInventory.BuyItem(vcpack2.ItemId);
             } catch (Exception e) {
-                print("SOOMLA/UNITY " + e.Message);
+                Debug.Log("SOOMLA/UNITY " + e.Message);
             }
 		}
 		GUILayout.EndHorizontal();
@@ -90,7 +90,7 @@ public class CoinsScreen : MenuScreen
 			try {
                 StoreInventory.BuyItem(vcpack3.ItemId);
             } catch (Exception e) {
-                print("SOOMLA/UNITY " + e.Message);
+                Debug.Log("SOOMLA/UNITY " + e.Message);
             }
 		}
 		GUILayout.EndHorizontal();
@@ -108,7 +108,7 @@ public class CoinsScreen : MenuScreen
 			try {
                 StoreInventory.BuyItem(vcpack4.ItemId);
             } catch (Exception e) {
-                print("SOOMLA/UNITY " + e.Message);
+                Debug.Log("SOOMLA/UNITY " + e.Message);
             }
 		}
 		GUILayout.EndHorizontal();
@@ -160,7 +160,7 @@ public class CoinsScreen : MenuScreen
 				try {
 	                StoreInventory.BuyItem(upgrade.ItemId);
 	            } catch (Exception e) {
-	                print("SOOMLA/UNITY " + e.Message);
+	                Debug.Log("SOOMLA/UNITY " + e.Message);
 	            }
 			}
 		} else {

@@ -41,7 +41,7 @@ public class ColorScreen : MenuScreen
 		
 		// The preview fighter is created when the screen is built and destroyed in OnScreenLeave,
 		// so each build must be matched by one leave.
-		playerGameObject = (GameObject)Instantiate(Resources.Load("RagdollPhotonColor4", typeof(GameObject)), new Vector3(3, 0, 0), new Quaternion());
+		playerGameObject = (GameObject)GameObject.Instantiate(Resources.Load("RagdollPhotonColor4", typeof(GameObject)), new Vector3(3, 0, 0), new Quaternion());
 		playerGameObject.SendMessage("SetFillColor", playerDef.fillClr);
 		playerGameObject.SendMessage("SetOutlineColor", playerDef.outlineClr);
 		playerGameObject.SendMessage("SetHats", playerDef.hatEqupId);
@@ -62,7 +62,7 @@ public class ColorScreen : MenuScreen
 		// here.
 		playerDef.nick = nick;
 		PreferencesManager.SavePlayerDefinition();
-		Destroy(playerGameObject);
+		GameObject.Destroy(playerGameObject);
 	}
 
 	protected override void LeftColumn()

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Linq;
 
 public class EquipmentsScreen : MenuScreen
 {
@@ -48,7 +49,7 @@ public class EquipmentsScreen : MenuScreen
         OnScreenChanged();
         // The preview ragdoll is created here and destroyed in OnScreenLeave, so each screen
         // instance owns exactly one preview object.
-        playerGameObject = (GameObject)Instantiate(Resources.Load("RagdollPhotonColor4", typeof(GameObject)), new Vector3(3, 0f, 0f), new Quaternion());
+        playerGameObject = (GameObject)GameObject.Instantiate(Resources.Load("RagdollPhotonColor4", typeof(GameObject)), new Vector3(3, 0f, 0f), new Quaternion());
         playerGameObject.SendMessage("SetFillColor", playerDef.fillClr);
         playerGameObject.SendMessage("SetOutlineColor", playerDef.outlineClr);
 
@@ -82,7 +83,7 @@ public class EquipmentsScreen : MenuScreen
 
     protected override void OnScreenLeave()
     {
-        Destroy(playerGameObject);
+        GameObject.Destroy(playerGameObject);
     }
 
     protected override void LeftColumn()

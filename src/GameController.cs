@@ -14,7 +14,7 @@ public class GameController : Photon.MonoBehaviour
 	protected static GameController instance;
 	public enum GameState
 	{
-		INGAME,
+		WAITING,
 		READY,
 		PLAYING,
 		FINISHED,

@@ -6,6 +6,18 @@ using UnityEngine;
 /// </summary>
 public static class ScreenManager
 {
+    /// <summary>
+    /// The match modes GameplayInitializer reads back from Args[0]; the loaders write
+    /// OutcomeScreenScript.GameType there, so the two enums keep the same numbers.
+    /// </summary>
+    public enum MatchType
+    {
+        TUTORIAL,
+        SINGLEPLAYER,
+        MULTIPLAYER,
+        TOURNAMENT
+    }
+
     public static void LoadLevelWithLoadingScreen(string levelName)
     {
         // Set before the loading screen is loaded so it can read NextScreen.
@@ -31,7 +43,7 @@ public static class ScreenManager
 	/// args stays set until another call with args replaces it. The overloads without args leave
 	/// the previous array in place.
 	/// </summary>
-	public static void LoadLevel(string levelName, object[] args)
+	public static void LoadLevel(string levelName, params object[] args)
     {
 		ScreenManager.args = args;
 		Application.LoadLevel(levelName);

@@ -20,7 +20,9 @@ namespace UnityEngine
         /// <summary>Toggle and option: on / selected.</summary>
         public bool On;
 
-        public override string ToString()
+        public override string ToString() { return Describe().TrimEnd(); }
+
+        private string Describe()
         {
             string text = Gui.Fold(Text);
             string shown = text + (Texture != null ? (text.Length > 0 ? " " : string.Empty) + "[" + Texture + "]" : string.Empty);

@@ -44,8 +44,11 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>The coroutine waiting on this request goes on once it is done.</summary>
-        internal bool isDone { get { return request.IsCompleted; } }
+        /// <summary>
+        /// The coroutine waiting on this request goes on in the next frame: frames here take no time,
+        /// so the frame waits for the answer (five seconds at most), and each run goes the same way.
+        /// </summary>
+        internal bool isDone { get { request.Wait(); return true; } }
 
         /// <summary>The body, or empty when the request failed; it waits for the request.</summary>
         public string text { get { return request.Result; } }

@@ -1,0 +1,74 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+
+/// <summary>
+/// Starts the game as example/ does, in this process, on a saved game of its own, and drives it
+/// with the example's input lines.
+/// </summary>
+public class Play
+{
+    public readonly StringWriter Output = new StringWriter();
+    public readonly string SaveFile = Path.Combine(Path.GetTempPath(), "test-" + Guid.NewGuid().ToString("N") + ".json");
+    private Host host;
+
+    /// <param name="saved">Changes the saved game before the start, through PreferencesManager.</param>
+    public Play(string firstScene = "Menu", Action<PlayerDefinition> saved = null)
+    {
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", SaveFile);
+        Engine.Notices.Clear();
+        Engine.InternetReachable = true;
+        Engine.SignedIn = false;
+        Time.timeScale = 1;
+        Restart(null);
+        if (saved != null)
+        {
+            saved(PreferencesManager.PlayerDefinition);
+            PreferencesManager.SavePlayerDefinition();
+            Restart(null);
+        }
+        Start(firstScene);
+    }
+
+    /// <summary>A new run on the same saved game: nothing but the save file is kept.</summary>
+    public Play Restart(string firstScene = "Menu")
+    {
+        typeof(PreferencesManager).GetField("playerDefinition", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(FriendConnectionManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        if (firstScene != null)
+        {
+            Start(firstScene);
+        }
+        return this;
+    }
+
+    private void Start(string firstScene)
+    {
+        host = new Host(Output);
+        host.Start(firstScene);
+    }
+
+    public Play Do(params string[] lines)
+    {
+        foreach (string line in lines)
+        {
+            host.Execute(line);
+        }
+        return this;
+    }
+
+    public static PlayerDefinition Saved { get { return PreferencesManager.LoadPlayerDefinition(); } }
+
+    /// <summary>Whether a control on screen reads this (white space folded).</summary>
+    public static bool Shows(string text)
+    {
+        return Engine.Screen.Any(c => string.Join(" ", (c.Text ?? string.Empty).Split((char[])null, StringSplitOptions.RemoveEmptyEntries)) == text);
+    }
+
+    public static bool Noticed(string start)
+    {
+        return Engine.Notices.Any(n => n.StartsWith(start));
+    }
+}

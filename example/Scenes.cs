@@ -10,9 +10,103 @@ using UnityEngine;
 /// </summary>
 public static class Scenes
 {
+    /// <summary>The ragdoll's parts in hierarchy order: the body is the second rigidbody, the lower legs the ninth and tenth.</summary>
+    private static readonly string[] Parts = { "Head", "Body", "ArmUpperRight", "ArmLowerRight", "ArmUpperLeft", "ArmLowerLeft", "LegUpperRight", "LegUpperLeft", "LegLowerLeft", "LegLowerRight" };
+    private static readonly float[] PartX = { 0, 0, 0.5f, 0.9f, -0.5f, -0.9f, 0.25f, -0.25f, -0.25f, 0.25f };
+    private static readonly float[] PartY = { 1.2f, 0, 0.5f, 0.2f, 0.5f, 0.2f, -0.8f, -0.8f, -1.5f, -1.5f };
+
     public static void Register()
     {
         Engine.RegisterScene("Menu", Menu);
+        Engine.RegisterPrefab("RagdollPhotonColor4", delegate
+        {
+            Dictionary<string, GameObject> parts;
+            GameObject root = Ragdoll("RagdollPhotonColor4", out parts);
+            root.AddComponent<RagdollColorScript>().controllablePart = parts["ArmLowerRight"];
+            root.AddComponent<EquipmentScript>();
+            return root;
+        });
+        SpriteSheets();
+    }
+
+    /// <summary>The sheets hats, gloves and shorts: one blank sprite per name SpriteHelper asks for (the shop's
+    /// item image, and the sides the fighter wears).</summary>
+    private static void SpriteSheets()
+    {
+        List<string> hats = new List<string>(), gloves = new List<string>(), shorts = new List<string>();
+        foreach (GLEquipment e in EquipmentsManager.AvailableEquipments())
+        {
+            if (e.category == "Hats")
+            {
+                hats.Add(e.image);
+            }
+            else if (e.category == "Gloves")
+            {
+                gloves.AddRange(new[] { e.id + "_r", e.id + "_l" });
+            }
+            else
+            {
+                shorts.AddRange(new[] { e.image, e.id + "_r", e.id + "_l", e.id + "_m" });
+            }
+        }
+        Engine.RegisterSpriteSheet("hats", hats);
+        Engine.RegisterSpriteSheet("gloves", gloves);
+        Engine.RegisterSpriteSheet("shorts", shorts);
+    }
+
+    /// <summary>
+    /// A fighter's body: ten parts with a rigidbody and collider each, joints on the limbs, hit managers
+    /// (incoming on head and body, defense on the limbs), sprites tagged Fill, Outline and Blood, the
+    /// equipment sprites and an aura particle system. The caller adds the root's scripts.
+    /// </summary>
+    private static GameObject Ragdoll(string name, out Dictionary<string, GameObject> parts)
+    {
+        GameObject root = new GameObject(name);
+        root.transform.localScale = new Vector3(0.5f, 0.5f, 1);
+        Texture2D blank = (Texture2D)Resources.Load("ragdoll", typeof(Texture2D));
+        parts = new Dictionary<string, GameObject>();
+        for (int i = 0; i < Parts.Length; i++)
+        {
+            GameObject part = Child(root, Parts[i], PartX[i], PartY[i]);
+            parts[Parts[i]] = part;
+            part.AddComponent<Rigidbody2D>();
+            part.AddComponent<BoxCollider2D>().size = new Vector2(0.4f, 0.4f);
+            if (i < 2)
+            {
+                part.AddComponent<IncommingHitManager>();
+            }
+            else
+            {
+                part.AddComponent<DefenseHitManager>();
+                part.AddComponent<HingeJoint2D>().useLimits = true;
+                part.AddComponent<SpringJoint2D>().distance = 0.5f;
+            }
+            foreach (string layer in new[] { "Outline", "Fill", "Blood" })
+            {
+                GameObject sprite = Child(part, layer);
+                sprite.tag = layer;
+                sprite.AddComponent<SpriteRenderer>().sprite = Sprite.Create(blank, new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f), 100);
+            }
+        }
+        Child(parts["Head"], "Hat").AddComponent<SpriteRenderer>();
+        Child(parts["ArmLowerRight"], "Glove").AddComponent<SpriteRenderer>();
+        Child(parts["ArmLowerLeft"], "Glove").AddComponent<SpriteRenderer>();
+        foreach (string part in new[] { "LegUpperRight", "LegUpperLeft", "Body" })
+        {
+            Child(parts[part], "ShortsO").AddComponent<SpriteRenderer>();
+            Child(parts[part], "ShortsF").AddComponent<SpriteRenderer>();
+        }
+        GameObject aura = Child(root, "Aura");
+        aura.tag = "Aura";
+        aura.AddComponent<ParticleSystem>();
+        return root;
+    }
+
+    private static GameObject Child(GameObject parent, string name, float x = 0, float y = 0)
+    {
+        GameObject child = new GameObject(name);
+        child.transform.SetParent(parent.transform, new Vector3(x, y, 0));
+        return child;
     }
 
     private static void Menu()

@@ -47,11 +47,6 @@ public class EquipmentsScreen : MenuScreen
     public EquipmentsScreen()
     {
         OnScreenChanged();
-        // The preview ragdoll is created here and destroyed in OnScreenLeave, so each screen
-        // instance owns exactly one preview object.
-        playerGameObject = (GameObject)GameObject.Instantiate(Resources.Load("RagdollPhotonColor4", typeof(GameObject)), new Vector3(3, 0f, 0f), new Quaternion());
-        playerGameObject.SendMessage("SetFillColor", playerDef.fillClr);
-        playerGameObject.SendMessage("SetOutlineColor", playerDef.outlineClr);
 
         // Item lists and their image arrays are fetched with the same category and level, and the
         // list drawing indexes images by the item's position, so both arrays must stay the same
@@ -67,9 +62,6 @@ public class EquipmentsScreen : MenuScreen
         glovesImages = EquipmentsManager.LoadEquipmentImagesByCategory("Gloves", playerDef.lvl);
         bootsImages = EquipmentsManager.LoadEquipmentImagesByCategory("Boots", playerDef.lvl);
         
-        playerGameObject.SendMessage("SetHats", playerDef.hatEqupId);
-        playerGameObject.SendMessage("SetGloves", playerDef.glowesEqupId);
-        playerGameObject.SendMessage("SetShorts", playerDef.shortsEqupId);
         // These fields feed the bonus labels in the right column; they track what is shown on the
         // preview, which can differ from what is actually worn after a try-on.
         selectedHat = EquipmentsManager.GetEquipmentById(playerDef.hatEqupId);
@@ -77,8 +69,18 @@ public class EquipmentsScreen : MenuScreen
         selectedShorts = EquipmentsManager.GetEquipmentById(playerDef.shortsEqupId);
     }
 
+    /// <summary>
+    /// Builds the preview ragdoll each time this screen is shown, also on return from the shop.
+    /// OnScreenLeave destroys it, so each showing owns exactly one preview object.
+    /// </summary>
     protected override void OnScreenChanged()
     {
+        playerGameObject = (GameObject)GameObject.Instantiate(Resources.Load("RagdollPhotonColor4", typeof(GameObject)), new Vector3(3, 0f, 0f), new Quaternion());
+        playerGameObject.SendMessage("SetFillColor", playerDef.fillClr);
+        playerGameObject.SendMessage("SetOutlineColor", playerDef.outlineClr);
+        playerGameObject.SendMessage("SetHats", playerDef.hatEqupId);
+        playerGameObject.SendMessage("SetGloves", playerDef.glowesEqupId);
+        playerGameObject.SendMessage("SetShorts", playerDef.shortsEqupId);
     }
 
     protected override void OnScreenLeave()

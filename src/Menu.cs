@@ -208,12 +208,11 @@ public class Menu : MonoBehaviour {
 		PlayerDefinition pd = PreferencesManager.PlayerDefinition;
 		Debug.Log(long.Parse (www.text) * 1000);
 
-		// The server value is taken as Unix seconds. Ticks start at year 1, so 1969 years are
-		// added to land on the 1970 epoch. A UTC-to-local offset is also applied.
-		dateTime = new DateTime (0);
+		// The server value is taken as Unix seconds, counted from 1 January 1970. A UTC-to-local
+		// offset is also applied.
+		dateTime = new DateTime (1970, 1, 1);
 		dateTime = dateTime.AddMilliseconds (long.Parse (www.text) * 1000);
 		dateTime = dateTime.Add(DateTime.Now - DateTime.UtcNow);
-		dateTime = dateTime.AddYears (1969);
 
 		// When the server date differs from the stored one, the local reset is treated as
 		// unearned. The count and date are restored from the saved old values.

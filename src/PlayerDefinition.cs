@@ -13,8 +13,8 @@ public class PlayerDefinition
 
 		remainingMatches = 10;
 		dateOld = date;
-		// Assigns the field to itself; remainingMatchesOld is never set here and stays 0.
-		remainingMatches = remainingMatches;		
+		// The old values start as today's, so a server check on the first day keeps the 10 matches.
+		remainingMatchesOld = remainingMatches;		
 
 		music = true;
 		sound = true;

@@ -37,6 +37,9 @@ public class Play
     {
         typeof(PreferencesManager).GetField("playerDefinition", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(FriendConnectionManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        Soomla.Store.StoreEvents.OnMarketPurchase = delegate { };
+        Soomla.Profile.ProfileEvents.OnLoginFinished = delegate { };
+        Soomla.Profile.ProfileEvents.OnSocialActionFinished = delegate { };
         if (firstScene != null)
         {
             Start(firstScene);

@@ -89,7 +89,8 @@ namespace UnityEngine
             }
         }
 
-        private static string TextureName(Texture texture) { return texture == null ? null : texture.name ?? string.Empty; }
+        /// <summary>A texture made by the game, not loaded from Resources, has no name: it shows as "image".</summary>
+        private static string TextureName(Texture texture) { return texture == null ? null : texture.name ?? "image"; }
 
         internal static void Record(string kind, string text, Texture texture)
         {
@@ -163,7 +164,6 @@ namespace UnityEngine
 
         internal static void Window(int id, Rect rect, GUI.WindowFunction func, string caption)
         {
-            int at = pass.Count;
             pass.Add(new GuiControl { Kind = "window", Text = caption ?? string.Empty });
             modalThisPass = true;
             windowDepth++;
@@ -177,8 +177,6 @@ namespace UnityEngine
                 PopOffset();
                 windowDepth--;
             }
-            // The caption may be set while the window draws.
-            pass[at].Text = caption ?? string.Empty;
         }
     }
 

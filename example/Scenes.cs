@@ -27,6 +27,140 @@ public static class Scenes
             return root;
         });
         SpriteSheets();
+
+        Engine.RegisterScene("LoadingScreenSingleplayer", delegate
+        {
+            new GameObject("LoadingScreen").AddComponent<LoadingScreenSingleplayerScript>().Skin = new GUISkin { name = "LoadingSkin" };
+        });
+        for (int level = 1; level <= 6; level++)
+        {
+            int car = level;
+            Engine.RegisterScene("GamePlayLevel" + level, delegate { Level(car == 2); });
+        }
+        Engine.RegisterPrefab("ScriptsSingleplayer", delegate
+        {
+            GameObject scripts = new GameObject("ScriptsSingleplayer");
+            Inspected(scripts.AddComponent<GameControllerSingleplayer>());
+            scripts.AddComponent<HitManager>();
+            scripts.AddComponent<PowerUpsGeneratorSingleplayer>();
+            return scripts;
+        });
+        Engine.RegisterPrefab("RagdollPhotonPlayer4", delegate
+        {
+            Dictionary<string, GameObject> parts;
+            GameObject root = Fighter("RagdollPhotonPlayer4", out parts);
+            PlayerScript steering = root.AddComponent<PlayerScript>();
+            steering.controllablePart = parts["ArmLowerRight"];
+            steering.head = parts["Head"];
+            steering.body = parts["Body"];
+            return root;
+        });
+        Engine.RegisterPrefab("RagdollPhotonComputer4", delegate
+        {
+            Dictionary<string, GameObject> parts;
+            GameObject root = Fighter("RagdollPhotonComputer4", out parts);
+            ComputerScript computer = root.AddComponent<ComputerScript>();
+            computer.controllablePart = parts["ArmLowerRight"];
+            computer.head = parts["Head"];
+            computer.body = parts["Body"];
+            computer.leg = parts["LegLowerRight"];
+            return root;
+        });
+        Engine.RegisterPrefab("PowerBall", delegate
+        {
+            GameObject ball = new GameObject("PowerBall");
+            ball.AddComponent<Rigidbody2D>();
+            ball.AddComponent<BoxCollider2D>().size = new Vector2(1, 1);
+            Child(ball, "Sprite").AddComponent<SpriteRenderer>().sprite = Sprite.Create((Texture2D)Resources.Load("power_ball", typeof(Texture2D)), new Rect(0, 0, 64, 64), new Vector2(0.5f, 0.5f), 100);
+            ball.AddComponent<PowerBallScript>();
+            return ball;
+        });
+        foreach (KeyValuePair<string, PowerUpsGenerator.PowerUpType> powerUp in PowerUps)
+        {
+            PowerUpsGenerator.PowerUpType type = powerUp.Value;
+            string name = powerUp.Key;
+            Engine.RegisterPrefab("PowerUps/" + name, delegate
+            {
+                GameObject go = new GameObject(name);
+                go.AddComponent<BoxCollider2D>().isTrigger = true;
+                go.AddComponent<SpriteRenderer>();
+                go.AddComponent<PowerUpScript>().Type = type;
+                return go;
+            });
+        }
+        foreach (string effect in new[] { "DefenseHit2", "IncommingHit2", "KickHit1", "Invisibility" })
+        {
+            string name = effect;
+            Engine.RegisterPrefab(name, delegate
+            {
+                GameObject go = new GameObject(name);
+                go.AddComponent<ParticleSystem>();
+                return go;
+            });
+        }
+    }
+
+    private static readonly Dictionary<string, PowerUpsGenerator.PowerUpType> PowerUps = new Dictionary<string, PowerUpsGenerator.PowerUpType>
+    {
+        { "PowerUpRecovery", PowerUpsGenerator.PowerUpType.RecoveryMe },
+        { "PowerUpCharge", PowerUpsGenerator.PowerUpType.ChargeMe },
+        { "PowerUpSwitchOthers", PowerUpsGenerator.PowerUpType.SwitchControlOthers },
+        { "PowerUpSwitch", PowerUpsGenerator.PowerUpType.SwitchControlMe },
+        { "PowerUpGravity", PowerUpsGenerator.PowerUpType.GravityMe },
+        { "PowerUpGravityOthers", PowerUpsGenerator.PowerUpType.GravityOthers },
+        { "PowerUpBig", PowerUpsGenerator.PowerUpType.BigMe },
+        { "PowerUpSmall", PowerUpsGenerator.PowerUpType.SmallMe },
+        { "PowerUpSmallOthers", PowerUpsGenerator.PowerUpType.SmallOthers },
+        { "PowerUpFlexible", PowerUpsGenerator.PowerUpType.FlexibleMe },
+        { "PowerUpFlexibleOthers", PowerUpsGenerator.PowerUpType.FlexibleOthers }
+    };
+
+    /// <summary>
+    /// A fight level: the camera with its music, the sounds, the boundaries, the script that loads the
+    /// match's controller, the frame counter, the fade-in, and a car in the levels that have one.
+    /// </summary>
+    private static void Level(bool car)
+    {
+        GameObject camera = new GameObject("Main Camera");
+        camera.transform.position = new Vector3(0, 0, -10);
+        camera.AddComponent<Camera>();
+        AudioSource music = camera.AddComponent<AudioSource>();
+        camera.AddComponent<CameraScript>();
+        PlaylistScript playlist = camera.AddComponent<PlaylistScript>();
+        playlist.controlledAudioSource = music;
+        playlist.audioClips = Clips("music_1", "music_2");
+        foreach (AudioClip clip in playlist.audioClips)
+        {
+            clip.length = 120;
+        }
+        Sounds();
+        new GameObject("Boundaries").AddComponent<BoundaryScript>();
+        new GameObject("GameplayInitializer").AddComponent<GameplayInitializer>();
+        new GameObject("FPS").AddComponent<FPSScript>();
+        new GameObject("FadeOut").AddComponent<FadeOutScript>().texture = (Texture2D)Resources.Load("black", typeof(Texture2D));
+        if (car)
+        {
+            GameObject go = new GameObject("Car");
+            go.transform.position = new Vector3(8, -7, 9);
+            foreach (string part in new[] { "Chassis", "WheelFront", "WheelBack" })
+            {
+                GameObject child = Child(go, part, part == "Chassis" ? 0 : (part == "WheelFront" ? 1.5f : -1.5f), part == "Chassis" ? 0.5f : 0);
+                child.AddComponent<Rigidbody2D>().isKinematic = true;
+                child.AddComponent<BoxCollider2D>();
+            }
+            go.AddComponent<CarScript>();
+        }
+    }
+
+    /// <summary>A fighter: the ragdoll with its network view, ragdoll, special skill and equipment scripts.</summary>
+    private static GameObject Fighter(string name, out Dictionary<string, GameObject> parts)
+    {
+        GameObject root = Ragdoll(name, out parts);
+        root.AddComponent<PhotonView>();
+        root.AddComponent<RagdollScript>();
+        root.AddComponent<SpecialSkillScript>();
+        root.AddComponent<EquipmentScript>();
+        return root;
     }
 
     /// <summary>The sheets hats, gloves and shorts: one blank sprite per name SpriteHelper asks for (the shop's

@@ -338,7 +338,11 @@ public class GameController : Photon.MonoBehaviour
 		foreach(GLPlayer p in players.Values) {
 			p.ControlEnabled = true;
 		}
-		playingStartTime = Time.time;
+		// Update calls this again on every frame of play, so the start time is taken on the first
+		// call only.
+		if (playingStartTime == 0) {
+			playingStartTime = Time.time;
+		}
 	}
 	
 	/// <summary>

@@ -49,6 +49,7 @@ public class LoadingScreenSingleplayerScript : MonoBehaviour {
   }
   
   private void Start() {
+    this.ratio = ScreenHelper.GetScreenRatio();
     if(useMyPlayer) {
       PlayerDefinition playerDef = PreferencesManager.PlayerDefinition;
       this.player = new GLPlayer(1,

@@ -37,6 +37,7 @@ public class Play
     {
         typeof(PreferencesManager).GetField("playerDefinition", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(FriendConnectionManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(ScreenManager).GetField("args", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         Soomla.Store.StoreEvents.OnMarketPurchase = delegate { };
         Soomla.Profile.ProfileEvents.OnLoginFinished = delegate { };
         Soomla.Profile.ProfileEvents.OnSocialActionFinished = delegate { };

@@ -342,6 +342,7 @@ namespace UnityEngine
                 copy.transform.position = position;
                 copy.transform.rotation = rotation;
             });
+            Notice("spawned " + copy.name + " at " + position);
             return copy;
         }
 

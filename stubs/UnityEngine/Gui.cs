@@ -11,7 +11,7 @@ namespace UnityEngine
     /// <summary>One control drawn in a GUI pass.</summary>
     public class GuiControl
     {
-        /// <summary>label, button, toggle, option (a selection grid cell), field (text field) or window.</summary>
+        /// <summary>label, texture (drawn), button, toggle, option (a selection grid cell), field (text field) or window.</summary>
         public string Kind;
         public string Text;
         /// <summary>The name of its texture (a placeholder is named after its Resources path).</summary>
@@ -33,6 +33,7 @@ namespace UnityEngine
                 case "option": return (On ? "<*" : "< ") + shown + ">" + (Enabled ? string.Empty : " disabled");
                 case "field": return "{" + text + "}";
                 case "window": return "== " + text + " ==";
+                case "texture": return "[" + Texture + "] " + text;
                 default: return shown;
             }
         }
@@ -252,7 +253,14 @@ namespace UnityEngine
         public static void Label(Rect position, string text) { Gui.Record("label", text, null); }
         public static void Label(Rect position, string text, GUIStyle style) { Gui.Record("label", text, null); }
         public static void Label(Rect position, Texture image) { Gui.Record("label", null, image); }
-        public static void DrawTexture(Rect position, Texture image) { }
+        /// <summary>Recorded with its size, when it can be seen at all (GUI.color's alpha above 0).</summary>
+        public static void DrawTexture(Rect position, Texture image)
+        {
+            if (image != null && color.a > 0)
+            {
+                Gui.Record("texture", Mathf.RoundToInt(position.width) + "x" + Mathf.RoundToInt(position.height) + (color.a < 1 ? " faded" : string.Empty), image);
+            }
+        }
         public static void BeginGroup(Rect position) { Gui.PushOffset(position); }
         public static void EndGroup() { Gui.PopOffset(); }
 

@@ -1,0 +1,73 @@
+using UnityEngine;
+using Xunit;
+
+public class FightRulesTests
+{
+    private static GLPlayer Fighter(int hit, int defense, int speed, int special, int hat = 0, int shorts = 0, int gloves = 0)
+    {
+        return new GLPlayer(1, hit, defense, speed, special, Color.white, Color.black, 0, hat, shorts, gloves, 0, "F");
+    }
+
+    [Theory]
+    [InlineData(5, 2, 0, false, 16f)]
+    [InlineData(1, 2, 0, false, 8.9f)]
+    [InlineData(2, 2, 0, true, 15f)]
+    [InlineData(2, 2, 2, false, 14f)]
+    public void DamageGrowsWithTheHitLevelOverDefenseKicksAndCombos(int hit, int defense, int combo, bool kick, float damage)
+    {
+        GLPlayer victim = Fighter(1, defense, 1, 1);
+        victim.applyDamage(hit, 1, combo, 0, kick);
+        Assert.Equal(150 + 5 * defense - damage, victim.Life, 3);
+    }
+
+    [Fact]
+    public void EquipmentChangesTheDamageAndLifeStopsAtZero()
+    {
+        GLPlayer victim = Fighter(1, 2, 1, 1, hat: 1013);
+        victim.applyDamage(5, 1, 0, 10, false);
+        Assert.Equal(160 - 16 * 0.05f - 16 * 1.1f, victim.Life, 3);
+
+        victim.Life = 5;
+        victim.ControlEnabled = true;
+        victim.applyDamage(5, 1, 0, 0, false);
+        Assert.Equal(0, victim.Life);
+        Assert.False(victim.ControlEnabled);
+        victim.Life = 5;
+        victim.applyDamage(5, 1, 0, 0, false);
+        Assert.Equal(5, victim.Life);
+    }
+
+    [Fact]
+    public void TheKickChargesFasterWithSpeedAndShorts()
+    {
+        GLPlayer fighter = Fighter(1, 1, 2, 1, shorts: 3010);
+        Assert.Equal((5 - 0.9f) * 0.9f, fighter.kickChargeTime(), 4);
+        fighter.kickDeltaTime = 3.6f;
+        Assert.False(fighter.isKickCharged());
+        fighter.kickDeltaTime = 3.7f;
+        Assert.True(fighter.isKickCharged());
+        Assert.Equal(1, fighter.kickChargeRatio());
+    }
+
+    [Fact]
+    public void ASpecialFiresOnlyAfterItsReloadTimeWhichShrinksWithItsLevel()
+    {
+        new Play();
+        GLSpecialSkill skill = new GLSpecialSkill(0, Fighter(1, 1, 1, 1));
+        skill.Fire();
+        Assert.False(skill.Fired);
+        Engine.Frames(990);
+        skill.Update();
+        Assert.False(skill.Enabled);
+        Engine.Frames(20);
+        skill.Update();
+        Assert.True(skill.Enabled);
+        skill.Fire();
+        Assert.True(skill.Fired);
+        Assert.False(skill.Enabled);
+
+        GLSpecialSkill shield = new GLSpecialSkillShield(2, Fighter(1, 1, 1, 2));
+        Engine.Frames(685);
+        Assert.Equal(0.5f, shield.ReloadRatio(), 2);
+    }
+}

@@ -9,7 +9,8 @@ public static class Program
     public static int Main(string[] args)
     {
         Host host = new Host(Console.Out);
-        host.Start("Menu");
+        // The tutorial's loading screen sends a player who has finished it to the menu.
+        host.Start("LoadingScreenTutorial");
         using (TextReader input = args.Length > 0 ? new StreamReader(args[0]) : Console.In)
         {
             host.Run(input);

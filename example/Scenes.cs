@@ -28,6 +28,18 @@ public static class Scenes
         });
         SpriteSheets();
 
+        Engine.RegisterScene("LoadingScreenTutorial", delegate
+        {
+            new GameObject("LoadingScreen").AddComponent<LoadingScreenTutorialScript>().Skin = new GUISkin { name = "LoadingSkin" };
+        });
+        Engine.RegisterScene("Tutorial1", delegate { Level(false); });
+        Engine.RegisterPrefab("ScriptsTutorial", delegate
+        {
+            GameObject scripts = new GameObject("ScriptsTutorial");
+            Inspected(scripts.AddComponent<GameControllerTutorial>());
+            scripts.AddComponent<HitManager>();
+            return scripts;
+        });
         Engine.RegisterScene("LoadingScreenSingleplayer", delegate
         {
             new GameObject("LoadingScreen").AddComponent<LoadingScreenSingleplayerScript>().Skin = new GUISkin { name = "LoadingSkin" };

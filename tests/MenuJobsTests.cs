@@ -9,7 +9,7 @@ public class MenuJobsTests
     /// <summary>A player with a profile, on the tournament hub.</summary>
     private static Play Hub(System.Action<PlayerDefinition> saved = null)
     {
-        return new Play(saved: p => { p.nick = "Rocky"; if (saved != null) saved(p); }).Do("click ONLINE Tournament");
+        return new Play(p => { p.nick = "Rocky"; if (saved != null) saved(p); }).Do("click ONLINE Tournament");
     }
 
     private static GuiControl Control(string text)

@@ -24,7 +24,7 @@ public class MenuRulesTests
         Environment.SetEnvironmentVariable("WWW_HOSTS", "menu-host.example=127.0.0.1:" + (daysAgo == null ? 1 : port));
         try
         {
-            new Play(saved: saved);
+            new Play(saved);
         }
         finally
         {
@@ -91,13 +91,17 @@ public class MenuRulesTests
     [Fact]
     public void TheInterstitialRotatesBetweenAdServicesForFreePlayersOnly()
     {
-        new Play(saved: p => p.adsCounter = 2).Do("click ONLINE Tournament", "click Continue");
+        Play play = new Play(p => p.adsCounter = 2);
+        ScreenManager.LoadLevel("Menu", 2);
+        play.Do("frames 2");
         Assert.True(Play.Noticed("ad asked: AdBuddiz"));
-
-        new Play(saved: p => p.adsCounter = 3).Do("click ONLINE Tournament", "click Continue");
+        ScreenManager.LoadLevel("Menu", 2);
+        play.Do("frames 2");
         Assert.True(Play.Noticed("ad asked: Unity Ads"));
 
-        new Play(saved: p => { p.adsCounter = 3; p.hasPro = true; }).Do("click ONLINE Tournament", "click Continue");
+        play = new Play(p => p.hasPro = true);
+        ScreenManager.LoadLevel("Menu", 2);
+        play.Do("frames 2");
         Assert.False(Play.Noticed("ad asked"));
     }
 }

@@ -19,7 +19,7 @@ public class MenuTests
     [Fact]
     public void TheFirstStartGivesTheDailyMatchesAndASecondStartReadsThemBack()
     {
-        Play play = new Play(saved: p => { p.remainingMatches = 0; p.date = "1/1/2000"; });
+        Play play = new Play(p => { p.remainingMatches = 0; p.date = "1/1/2000"; });
         Assert.Equal(10, Play.Saved.remainingMatches);
         Assert.Equal(1, Play.Saved.adsCounter);
         Assert.True(Play.Saved.isOldInstallation);

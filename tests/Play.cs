@@ -15,7 +15,8 @@ public class Play
     private Host host;
 
     /// <param name="saved">Changes the saved game before the start, through PreferencesManager.</param>
-    public Play(string firstScene = "Menu", Action<PlayerDefinition> saved = null)
+    /// <param name="tutorialDone">Whether the saved player has finished the tutorial, so the start lands in the menu.</param>
+    public Play(Action<PlayerDefinition> saved = null, bool tutorialDone = true)
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", SaveFile);
         Engine.Notices.Clear();
@@ -23,17 +24,17 @@ public class Play
         Engine.SignedIn = false;
         Time.timeScale = 1;
         Restart(null);
+        PreferencesManager.PlayerDefinition.tutorialStage = tutorialDone ? 5 : 1;
         if (saved != null)
         {
             saved(PreferencesManager.PlayerDefinition);
-            PreferencesManager.SavePlayerDefinition();
-            Restart(null);
         }
-        Start(firstScene);
+        PreferencesManager.SavePlayerDefinition();
+        Restart();
     }
 
-    /// <summary>A new run on the same saved game: nothing but the save file is kept.</summary>
-    public Play Restart(string firstScene = "Menu")
+    /// <summary>A new run on the same saved game, started as example/ starts it: nothing but the save file is kept.</summary>
+    public Play Restart(string firstScene = "LoadingScreenTutorial")
     {
         typeof(PreferencesManager).GetField("playerDefinition", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(FriendConnectionManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);

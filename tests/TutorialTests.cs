@@ -1,0 +1,68 @@
+using UnityEngine;
+using Xunit;
+
+public class TutorialTests
+{
+    [Fact]
+    public void ANewPlayerPlaysTheFourStagesAndEndsInTheMenuWhereTheNextStartGoes()
+    {
+        Play play = new Play(tutorialDone: false);
+        Assert.True(Play.Shows("Street fighting 2"));
+        play.Do("click Continue");
+        Assert.True(Play.Shows("Punch"));
+        play.Do("click OK", "frames 30", "contact 1/ArmLowerRight 2/Head");
+        Assert.Equal(2, Play.Saved.tutorialStage);
+        Assert.True(Play.Shows("Combo"));
+        play.Do("click OK", "contact 1/ArmLowerRight 2/Head", "frames 30", "contact 1/ArmLowerRight 2/Body");
+        Assert.True(Play.Shows("Kick"));
+        play.Do("click OK", "frames 200", "touch 20 200", "release", "contact 1/LegLowerRight 2/Head");
+        Assert.True(Play.Shows("Special"));
+        play.Do("click OK", "frames 950", "touch 20 50", "release");
+        Assert.Equal(5, Play.Saved.tutorialStage);
+        Assert.True(Play.Shows("Good job!"));
+        play.Do("click Continue");
+        Assert.Equal("Menu", Engine.SceneName);
+
+        play.Restart();
+        Assert.Equal("Menu", Engine.SceneName);
+    }
+
+    [Theory]
+    [InlineData(1, true, true, true)]
+    [InlineData(2, true, true, false)]
+    [InlineData(3, false, true, false)]
+    [InlineData(4, true, false, false)]
+    public void EachStageOpensOnlyItsOwnSkillAndTheIntroComesFirst(int stage, bool kicksOff, bool specialsOff, bool intro)
+    {
+        new Play(p => p.tutorialStage = stage, tutorialDone: false);
+        Assert.Equal(kicksOff, GameController.Instance.KicksDisabled);
+        Assert.Equal(specialsOff, GameController.Instance.SpecialsDisabled);
+        Assert.True(GameController.Instance.PowerUpsDisabled);
+        Assert.Equal(intro, Play.Shows("Street fighting 2"));
+        Assert.Equal(GameController.GameState.WAITING, GameController.Instance.State);
+    }
+
+    [Fact]
+    public void AStageEndsOnItsOwnActionAndALostKnockoutPlaysItAgain()
+    {
+        GLPlayer player = new GLPlayer(1, 3, 3, 3, 3, Color.white, Color.black, 0, 0, 0, 0, 0, "YOU");
+        GameReport report = new GameReport();
+        Assert.False(GameControllerTutorial.IsStageDone(1, report, player, null));
+        report.outgoingHits = 1;
+        Assert.True(GameControllerTutorial.IsStageDone(1, report, player, null));
+        Assert.False(GameControllerTutorial.IsStageDone(2, report, player, null));
+        player.Combo = 2;
+        Assert.True(GameControllerTutorial.IsStageDone(2, report, player, null));
+        Assert.False(GameControllerTutorial.IsStageDone(3, report, player, null));
+        player.Kicks = 1;
+        Assert.True(GameControllerTutorial.IsStageDone(3, report, player, null));
+        Assert.False(GameControllerTutorial.IsStageDone(4, report, player, new GLSpecialSkill(0, player)));
+
+        Play play = new Play(p => p.tutorialStage = 2, tutorialDone: false).Do("click OK");
+        GameController.Instance.Player.Life = 0;
+        GameController.Instance.GameFinished(1);
+        play.Do("frames 3");
+        Assert.Equal(2, Play.Saved.tutorialStage);
+        Assert.True(Play.Shows("Combo"));
+    }
+}

@@ -40,6 +40,23 @@ public static class Scenes
             scripts.AddComponent<HitManager>();
             return scripts;
         });
+        Engine.RegisterScene("LoadingScreenMultiplayer", delegate
+        {
+            GameObject go = new GameObject("LoadingScreen");
+            go.AddComponent<PhotonView>().viewID = 2;
+            Inspected(go.AddComponent<LoadingScreenMultiplayerScript>()).Skin = new GUISkin { name = "LoadingSkin" };
+        });
+        Engine.RegisterPrefab("ScriptsMultiplayer", delegate { return NetworkScripts<GameControllerMultiplayer>("ScriptsMultiplayer"); });
+        Engine.RegisterPrefab("RagdollPhotonOpponent4", delegate
+        {
+            Dictionary<string, GameObject> parts;
+            GameObject root = Fighter("RagdollPhotonOpponent4", out parts);
+            OpponentScript steering = root.AddComponent<OpponentScript>();
+            steering.controllablePart = parts["ArmLowerRight"];
+            steering.body = parts["Body"];
+            root.AddComponent<PhotonSynchronizePlayers>();
+            return root;
+        });
         Engine.RegisterScene("LoadingScreenSingleplayer", delegate
         {
             new GameObject("LoadingScreen").AddComponent<LoadingScreenSingleplayerScript>().Skin = new GUISkin { name = "LoadingSkin" };
@@ -164,6 +181,16 @@ public static class Scenes
         }
     }
 
+    /// <summary>The scripts of a match over the network: its controller, the hit manager and the network view.</summary>
+    private static GameObject NetworkScripts<T>(string name) where T : GameController
+    {
+        GameObject scripts = new GameObject(name);
+        scripts.AddComponent<PhotonView>();
+        Inspected(scripts.AddComponent<T>());
+        scripts.AddComponent<HitManager>();
+        return scripts;
+    }
+
     /// <summary>A fighter: the ragdoll with its network view, ragdoll, special skill and equipment scripts.</summary>
     private static GameObject Fighter(string name, out Dictionary<string, GameObject> parts)
     {
@@ -260,6 +287,7 @@ public static class Scenes
         Menu menu = Inspected(new GameObject("Menu").AddComponent<Menu>());
         menu.Skin = new GUISkin { name = "MenuSkin" };
         Sounds();
+        Inspected(new GameObject("RoomsChecker").AddComponent<RoomsChecker>());
     }
 
     /// <summary>The "SoundsGameplay" object: SoundsScript playing through its AudioSource.</summary>

@@ -476,13 +476,13 @@ public class GameControllerMultiplayer : GameController
 
     public override void SetUntouchable(GLPlayer player)
     {
-        base.SetInvisible(player);
+        base.SetUntouchable(player);
         photonView.RPC("RPCSetUntouchable", PhotonTargets.Others, new object[] { player.PlayerId });
     }
 
     public override void UnsetUntouchable(GLPlayer player)
     {
-        base.UnsetInvisible(player);
+        base.UnsetUntouchable(player);
         photonView.RPC("RPCUnsetUntouchable", PhotonTargets.Others, new object[] { player.PlayerId });
     }
 

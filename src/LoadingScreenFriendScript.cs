@@ -151,7 +151,7 @@ public class LoadingScreenFriendScript : Photon.MonoBehaviour {
         PhotonNetwork.Disconnect();
         FriendConnectionManager.Instance.Disconnect();
         InfinarioController.Instance.ReportInvitationErrorGame();
-        ScreenManager.LoadLevel("Menu");
+        ScreenManager.LoadLevel("Menu", new object[] { (int) MainMenuScreenScript.StateType.ONLINE });
       }
     }
     GUILayout.Space(10 * ratio);
@@ -272,7 +272,7 @@ public class LoadingScreenFriendScript : Photon.MonoBehaviour {
       failedConnection = true;
       FriendConnectionManager.Instance.Disconnect();
       PhotonNetwork.Disconnect();
-      ScreenManager.LoadLevel("Menu");
+      ScreenManager.LoadLevel("Menu", new object[] { (int) MainMenuScreenScript.StateType.ONLINE });
     } 
   }
 

@@ -262,7 +262,7 @@ public class LoadingScreenMultiplayerScript : Photon.MonoBehaviour {
     // Pausing abandons the search and returns to the menu.
     if (pauseStatus) {
       PhotonNetwork.Disconnect();
-      ScreenManager.LoadLevel("Menu");
+      ScreenManager.LoadLevel("Menu", new object[] { (int) MainMenuScreenScript.StateType.ONLINE });
     } 
   }
   #endregion

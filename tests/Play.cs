@@ -39,6 +39,14 @@ public class Play
         typeof(PreferencesManager).GetField("playerDefinition", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(FriendConnectionManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(ScreenManager).GetField("args", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        PhotonPeer.Leave();
+        PhotonPeer.Received.Clear();
+        PhotonPeer.Alive = true;
+        PhotonNetwork.Disconnect();
+        foreach (string field in new[] { "rooms", "next" })
+        {
+            ((System.Collections.IList)typeof(PhotonNetwork).GetField(field, BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        }
         Soomla.Store.StoreEvents.OnMarketPurchase = delegate { };
         Soomla.Profile.ProfileEvents.OnLoginFinished = delegate { };
         Soomla.Profile.ProfileEvents.OnSocialActionFinished = delegate { };

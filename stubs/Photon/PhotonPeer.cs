@@ -124,9 +124,9 @@ public static class PhotonPeer
     {
         PhotonView view = Engine.All<PhotonView>().FirstOrDefault(v => v.instantiationData != null && v.instantiationData.Length > 0
             && v.instantiationData[0] is int && (int)v.instantiationData[0] == PlayerId);
-        if (view == null)
+        if (view == null || !HasRpc(view, "UpdateControl"))
         {
-            Engine.Notice("peer: no fighter to steer");
+            Engine.Notice("peer: no fighter steered from here");
             return;
         }
         PhotonNetwork.Execute(view.viewID, "UpdateControl", new object[] { PlayerId, x, y });
@@ -134,21 +134,24 @@ public static class PhotonPeer
 
     private static int FindView(string method)
     {
-        foreach (PhotonView view in Engine.All<PhotonView>())
+        PhotonView found = Engine.All<PhotonView>().FirstOrDefault(v => HasRpc(v, method));
+        return found == null ? 0 : found.viewID;
+    }
+
+    private static bool HasRpc(PhotonView view, string method)
+    {
+        foreach (MonoBehaviour script in view.GetComponents<MonoBehaviour>())
         {
-            foreach (MonoBehaviour script in view.GetComponents<MonoBehaviour>())
+            for (System.Type t = script.GetType(); t != null; t = t.BaseType)
             {
-                for (System.Type t = script.GetType(); t != null; t = t.BaseType)
+                MethodInfo m = t.GetMethod(method, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (m != null && m.GetCustomAttributes(typeof(RPC), true).Length > 0)
                 {
-                    MethodInfo m = t.GetMethod(method, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                    if (m != null && m.GetCustomAttributes(typeof(RPC), true).Length > 0)
-                    {
-                        return view.viewID;
-                    }
+                    return true;
                 }
             }
         }
-        return 0;
+        return false;
     }
 
     private static void InstantiateWhenReady()
@@ -176,8 +179,13 @@ public static class PhotonPeer
         }
     }
 
+    /// <summary>After a match the other game leaves the room too, as the game does.</summary>
     internal static void LocalLeft(RoomInfo left)
     {
+        if (left == room && ready)
+        {
+            Leave();
+        }
         localReady = false;
     }
 

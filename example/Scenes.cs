@@ -47,6 +47,13 @@ public static class Scenes
             Inspected(go.AddComponent<LoadingScreenMultiplayerScript>()).Skin = new GUISkin { name = "LoadingSkin" };
         });
         Engine.RegisterPrefab("ScriptsMultiplayer", delegate { return NetworkScripts<GameControllerMultiplayer>("ScriptsMultiplayer"); });
+        Engine.RegisterScene("LoadingScreenFriend", delegate
+        {
+            GameObject go = new GameObject("LoadingScreen");
+            go.AddComponent<PhotonView>().viewID = 2;
+            Inspected(go.AddComponent<LoadingScreenFriendScript>()).Skin = new GUISkin { name = "LoadingSkin" };
+        });
+        Engine.RegisterPrefab("ScriptsFriend", delegate { return NetworkScripts<GameControllerFriend>("ScriptsFriend"); });
         Engine.RegisterPrefab("RagdollPhotonOpponent4", delegate
         {
             Dictionary<string, GameObject> parts;

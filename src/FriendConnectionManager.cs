@@ -75,6 +75,8 @@ public class FriendConnectionManager : RealTimeMultiplayerListener
 
     public void AcceptFromInbox()
     {
+        // As when accepting one invitation: ConnectionFailed reflects only this attempt.
+        connectionFailed = false;
         Social.localUser.Authenticate((bool success) => {
             PreferencesManager.PlayerDefinition.signedInGPS = true;
             PreferencesManager.SavePlayerDefinition();
@@ -274,6 +276,7 @@ public class FriendConnectionManager : RealTimeMultiplayerListener
     {
         if (shouldAutoAccept)
         {
+            connectionFailed = false;
             Social.localUser.Authenticate((bool success) => {
                 InfinarioController.Instance.ReportInvitationAcceptedGame();
                 PlayGamesPlatform.Instance.RealTime.AcceptInvitation(invitation.InvitationId, instance);
@@ -315,6 +318,7 @@ public class FriendConnectionManager : RealTimeMultiplayerListener
         PlayGamesPlatform.Instance.RealTime.LeaveRoom();
         pendingInvitation = null;
         invitationSent = false;
+        created = false;
         showingWaitingRoom = false;
         connectionFailed = false;
         roomId = null;

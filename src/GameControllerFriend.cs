@@ -31,10 +31,7 @@ public class GameControllerFriend : GameControllerMultiplayer {
 
     [RPC] public override void RPCGameFinished(int playerId, bool disconnected)
     {
-        // Any call adds to the duration and removes the player before checking whether the match
-        // is over.
-        report.won = false;
-        report.duration = Time.time - playingStartTime;
+        // Any call removes the player before checking whether the match is over.
         finishedCount++;
         alivePlayers.Remove (playerId);
         // Returns while the local player lives and more than one player is alive; the match ends
@@ -42,10 +39,13 @@ public class GameControllerFriend : GameControllerMultiplayer {
         if (Player.Life > 0 && alivePlayers.Count > 1) {
             return;
         }
-        if (state == GameState.FINISHED || state == GameState.DISCONNECTED) { //don't proceed more than once.. it should not happen anyway.
+        // A silent opponent keeps calling this after the end, so the result is set only once.
+        if (state == GameState.FINISHED || state == GameState.DISCONNECTED) {
             return;
         }
         state = GameState.FINISHED;
+        report.won = false;
+        report.duration = Time.time - playingStartTime;
         // A disconnect never counts as a win, even when the local player is still alive.
         if (player.Life > 0 && !disconnected) {
             report.won = true;

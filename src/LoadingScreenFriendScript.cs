@@ -243,6 +243,10 @@ public class LoadingScreenFriendScript : Photon.MonoBehaviour {
   private void SetupFriendFight(string level, int playerId,
       int hitLvl, int defenseLvl, int speedLvl, int specialLvl,
       Vector3 fillClr, Vector3 outlineClr, int specialSkillId, int hatEqupId, int shortsEqupId, int glovesEqupId, int bootsEqupId, string name, int lvl, int wons, int looses) {
+    // The invited side fights in the level the inviter chose, which the inviter sends here.
+    if (!createdRoom) {
+      this.nextScreen = level;
+    }
     // A repeated call with the same player id throws on Add and is ignored, so the first fighter
     // received for that id is kept.
     try {

@@ -19,6 +19,8 @@ public class Play
     public Play(Action<PlayerDefinition> saved = null, bool tutorialDone = true)
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", SaveFile);
+        typeof(GooglePlayGames.FriendPeer).GetField("invitation", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        GooglePlayGames.FriendPeer.Received.Clear();
         Engine.Notices.Clear();
         Engine.InternetReachable = true;
         Engine.SignedIn = false;
@@ -39,6 +41,7 @@ public class Play
         typeof(PreferencesManager).GetField("playerDefinition", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(FriendConnectionManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         typeof(ScreenManager).GetField("args", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+        typeof(GooglePlayGames.PlayGamesPlatform).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         PhotonPeer.Leave();
         PhotonPeer.Received.Clear();
         PhotonPeer.Alive = true;

@@ -183,6 +183,7 @@ namespace GooglePlayGames
             Engine.Notice("friend got '" + message + "'");
         }
 
+        /// <summary>The room is left; OnLeftRoom follows at the end of the frame, once the caller is done.</summary>
         public void LeaveRoom()
         {
             invitationOpen = false;
@@ -192,7 +193,14 @@ namespace GooglePlayGames
             }
             inRoom = false;
             Engine.Notice("left the friend room");
-            listener.OnLeftRoom();
+            RealTimeMultiplayerListener left = listener;
+            Action callback = null;
+            callback = delegate
+            {
+                Engine.FrameEnded -= callback;
+                left.OnLeftRoom();
+            };
+            Engine.FrameEnded += callback;
         }
     }
 
@@ -208,10 +216,14 @@ namespace GooglePlayGames
 
         private static RealTimeClient Client { get { return (RealTimeClient)PlayGamesPlatform.Instance.RealTime; } }
 
-        /// <summary>The friend invites the game's player; the invitation reaches the game's invitation delegate.</summary>
-        public static void Invite(string inviterName, bool autoAccept = false)
+        /// <summary>
+        /// The friend invites the game's player to a match in one of the levels; the invitation reaches
+        /// the game's invitation delegate.
+        /// </summary>
+        public static void Invite(string inviterName, int level = 1, bool autoAccept = false)
         {
             friend.DisplayName = inviterName;
+            PhotonPeer.Scene = "GamePlayLevel" + level;
             invitation = new Invitation { InvitationId = "invitation" + (++invitations), Inviter = friend };
             InvitationReceivedDelegate received = PlayGamesPlatform.Instance.configuration.invitationDelegate;
             Engine.Notice("invitation from " + inviterName);
@@ -256,13 +268,6 @@ namespace GooglePlayGames
             }
             Client.listener.OnRealTimeMessageReceived(true, friend.ParticipantId, Encoding.UTF8.GetBytes(message));
             return true;
-        }
-
-        /// <summary>The friend joins the Photon room named in the game's last 'r' message, with its fighter.</summary>
-        public static bool JoinGameRoom()
-        {
-            string room = Received.FindLast(m => m.StartsWith("r"));
-            return room != null && PhotonPeer.Join(room.Substring(1));
         }
 
         /// <summary>The friend leaves the room: OnParticipantLeft.</summary>

@@ -17,8 +17,8 @@ public static class PhotonPeer
     /// <summary>What the game sent to the peer: "rpc Name(args)", "instantiate ...", "destroy ...".</summary>
     public static readonly List<string> Received = new List<string>();
 
-    /// <summary>The peer's fighter, as it sends it in SetupFight.</summary>
-    public static string Name = "PEER";
+    /// <summary>The peer's fighter, and the level it would load, as it sends them in SetupFight.</summary>
+    public static string Name = "PEER", Scene = "GamePlayLevel1";
     public static int HitLvl = 1, DefenseLvl = 1, SpeedLvl = 1, SpecialLvl = 1, SpecialSkillId = 0, Level = 1;
 
     /// <summary>Whether the peer answers RPCAliveInfo twice a second while in a room with the game.</summary>
@@ -35,6 +35,7 @@ public static class PhotonPeer
         Hashtable props = new Hashtable();
         props.Add("tournament", tournamentId);
         props.Add("level", 0);
+        Scene = "GamePlayLevel" + tournamentId;
         Create("PeerRoom" + tournamentId, true, props);
     }
 
@@ -95,7 +96,7 @@ public static class PhotonPeer
     public static void SendFighter()
     {
         string rpc = FindView("SetupFriendFight") != 0 ? "SetupFriendFight" : "SetupFight";
-        Rpc(rpc, Engine.SceneName, PlayerId, HitLvl, DefenseLvl, SpeedLvl, SpecialLvl,
+        Rpc(rpc, Scene, PlayerId, HitLvl, DefenseLvl, SpeedLvl, SpecialLvl,
             new Vector3(0.5f, 0.5f, 0.5f), new Vector3(0, 0, 0), SpecialSkillId, 0, 0, 0, 0, Name, Level, 0, 0);
     }
 

@@ -27,7 +27,7 @@ public class TrainingTests
         Assert.False(GameController.Instance.Player.ControlEnabled);
         Assert.Equal(new Vector2(), Part("2/ArmLowerRight").appliedForce);
 
-        Engine.FindPart("1/Body").transform.position += new Vector3(0, 0.5f, 0);
+        Engine.FindPart("1/Body").transform.position = new Vector3(-1.5f, 0.5f, 9);
         Engine.Frames(160);
         Assert.True(GameController.Instance.Player.ControlEnabled);
         Assert.NotEqual(new Vector2(), Part("2/ArmLowerRight").appliedForce);

@@ -14,7 +14,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
     public class Participant
     {
         public string DisplayName { get; internal set; }
-        public string ParticipantId { get; internal set; }
+        internal string ParticipantId { get; set; }
     }
 
     public class Invitation

@@ -26,8 +26,8 @@ public enum PhotonTargets { All, Others }
 
 public class PhotonPlayer
 {
-    public int ID;
-    public bool isLocal;
+    internal int ID;
+    internal bool isLocal;
 }
 
 public class PhotonMessageInfo { }

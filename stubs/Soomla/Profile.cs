@@ -9,10 +9,7 @@ namespace Soomla.Profile
 
     public enum SocialActionType { UPDATE_STORY }
 
-    public class UserProfile
-    {
-        public Provider Provider;
-    }
+    public class UserProfile { }
 
     public static class ProfileEvents
     {
@@ -32,7 +29,7 @@ namespace Soomla.Profile
         {
             loggedIn = true;
             Engine.Notice("logged in to " + provider);
-            ProfileEvents.OnLoginFinished(new UserProfile { Provider = provider }, payload);
+            ProfileEvents.OnLoginFinished(new UserProfile(), payload);
         }
 
         public static void UpdateStory(Provider provider, string message, string name, string caption, string description,

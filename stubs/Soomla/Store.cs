@@ -25,14 +25,10 @@ namespace Soomla.Store
 
     public abstract class VirtualItem
     {
-        public string Name;
-        public string Description;
         public string ItemId;
 
         protected VirtualItem(string name, string description, string itemId)
         {
-            Name = name;
-            Description = description;
             ItemId = itemId;
         }
     }
@@ -46,7 +42,6 @@ namespace Soomla.Store
 
     public class MarketItem
     {
-        public string ProductId;
         public double Price;
         /// <summary>The market's own price text; empty until the market has sent its details.</summary>
         public string MarketPriceAndCurrency = string.Empty;
@@ -58,7 +53,7 @@ namespace Soomla.Store
 
         public PurchaseWithMarket(string productId, double price)
         {
-            MarketItem = new MarketItem { ProductId = productId, Price = price };
+            MarketItem = new MarketItem { Price = price };
         }
     }
 
@@ -88,26 +83,17 @@ namespace Soomla.Store
     public class VirtualCurrencyPack : PurchasableVirtualItem
     {
         public int CurrencyAmount;
-        public string CurrencyItemId;
 
         public VirtualCurrencyPack(string name, string description, string itemId, int currencyAmount, string currencyItemId, PurchaseType purchaseType)
             : base(name, description, itemId, purchaseType)
         {
             CurrencyAmount = currencyAmount;
-            CurrencyItemId = currencyItemId;
         }
     }
 
     public class VirtualCategory
     {
-        public string Name;
-        public List<string> GoodItemIds;
-
-        public VirtualCategory(string name, List<string> goodItemIds)
-        {
-            Name = name;
-            GoodItemIds = goodItemIds;
-        }
+        public VirtualCategory(string name, List<string> goodItemIds) { }
     }
 
     public static class StoreInfo

@@ -203,7 +203,8 @@ namespace UnityEngine
                 Send(b, "OnTriggerEnter2D", ca);
                 return true;
             }
-            Vector2 normal = (Vector2)(a.transform.position - b.transform.position);
+            Vector3 between = Vector3.Add(a.transform.position, b.transform.position, -1);
+            Vector2 normal = new Vector2(between.x, between.y);
             float length = Mathf.Sqrt(normal.x * normal.x + normal.y * normal.y);
             normal = length > 0 ? normal * (1 / length) : new Vector2(0, 1);
             Send(a, "OnCollisionEnter2D", new Collision2D(cb, ca, normal));

@@ -181,7 +181,7 @@ namespace UnityEngine
         }
     }
 
-    public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
+    public enum TextAnchor { UpperCenter, MiddleLeft, MiddleCenter }
 
     public class GUIStyleState
     {
@@ -225,8 +225,8 @@ namespace UnityEngine
 
     public class GUIContent
     {
-        public string text;
-        public Texture image;
+        internal string text;
+        internal Texture image;
 
         public GUIContent(string text) { this.text = text; }
         public GUIContent(Texture image) { this.image = image; }

@@ -8,7 +8,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    public class MissingReferenceException : Exception
+    internal class MissingReferenceException : Exception
     {
         public MissingReferenceException(string message) : base(message) { }
     }
@@ -77,8 +77,6 @@ namespace UnityEngine
         internal Func<GameObject> builder;
         private string tagValue = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
-
         public GameObject(string name)
         {
             this.name = name;
@@ -129,7 +127,7 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>() where T : class
+        internal T[] GetComponents<T>() where T : class
         {
             CheckAlive();
             List<T> found = new List<T>();
@@ -249,8 +247,8 @@ namespace UnityEngine
 
         public Vector3 position
         {
-            get { return parent == null ? localPosition : parent.position + localPosition; }
-            set { localPosition = parent == null ? value : value - parent.position; }
+            get { return parent == null ? localPosition : Vector3.Add(parent.position, localPosition, 1); }
+            set { localPosition = parent == null ? value : Vector3.Add(value, parent.position, -1); }
         }
 
         public Quaternion rotation { get; set; }
@@ -283,16 +281,14 @@ namespace UnityEngine
         public Behaviour() { enabled = true; }
     }
 
-    public class YieldInstruction { }
-
-    public class Coroutine : YieldInstruction
+    public class Coroutine
     {
         internal IEnumerator routine;
         internal object waitingFor;
         internal MonoBehaviour owner;
     }
 
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal float seconds;
 
@@ -307,8 +303,6 @@ namespace UnityEngine
         {
             return Engine.StartCoroutine(this, routine);
         }
-
-        public static void print(object message) { Debug.Log(message); }
     }
 
     /// <summary>The [RPC] mark that PUN classic looks for on methods called over the network.</summary>

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum ForceMode2D { Force, Impulse }
+    public enum ForceMode2D { Impulse }
 
     public class Rigidbody2D : Component
     {
@@ -20,7 +20,7 @@ namespace UnityEngine
 
         public Rigidbody2D() { mass = 1; }
 
-        public Vector2 position { get { return transform.position; } }
+        public Vector2 position { get { return new Vector2(transform.position.x, transform.position.y); } }
 
         /// <summary>Degrees around z.</summary>
         public float rotation
@@ -61,7 +61,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; private set; }
-        public Collider2D otherCollider { get; private set; }
+        internal Collider2D otherCollider { get; private set; }
         public ContactPoint2D[] contacts { get; private set; }
 
         internal Collision2D(Collider2D incoming, Collider2D own, Vector2 normal)

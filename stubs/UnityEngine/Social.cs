@@ -56,7 +56,7 @@ namespace UnityEngine.Advertisements
 {
     public static class Advertisement
     {
-        public enum DebugLevel { None, Debug }
+        public enum DebugLevel { Debug }
 
         private static bool initialized;
 

@@ -18,16 +18,17 @@ public static class PhotonPeer
     public static readonly List<string> Received = new List<string>();
 
     /// <summary>The peer's fighter, and the level it would load, as it sends them in SetupFight.</summary>
-    public static string Name = "PEER", Scene = "GamePlayLevel1";
-    public static int HitLvl = 1, DefenseLvl = 1, SpeedLvl = 1, SpecialLvl = 1, SpecialSkillId = 0, Level = 1;
+    private const string Name = "PEER";
+    private const int HitLvl = 1, DefenseLvl = 1, SpeedLvl = 1, SpecialLvl = 1, SpecialSkillId = 0, Level = 1;
+    internal static string Scene = "GamePlayLevel1";
 
     /// <summary>Whether the peer answers RPCAliveInfo twice a second while in a room with the game.</summary>
     public static bool Alive = true;
 
     /// <summary>The peer's player id in the match: its place in the room when it joined.</summary>
-    public static int PlayerId { get; private set; }
+    internal static int PlayerId { get; private set; }
 
-    public static bool InRoomWithGame { get { return room != null && room == PhotonNetwork.room; } }
+    private static bool InRoomWithGame { get { return room != null && room == PhotonNetwork.room; } }
 
     /// <summary>The peer creates a visible room for the tournament and waits in it; it sends its fighter when the game joins.</summary>
     public static void Wait(int tournamentId)
@@ -40,7 +41,7 @@ public static class PhotonPeer
     }
 
     /// <summary>The peer creates a room under this name and waits in it.</summary>
-    public static void Create(string roomName, bool visible, Hashtable props)
+    internal static void Create(string roomName, bool visible, Hashtable props)
     {
         Leave();
         room = new RoomInfo { name = roomName, visible = visible, open = true, maxPlayers = 2, properties = props ?? new Hashtable() };
@@ -93,7 +94,7 @@ public static class PhotonPeer
     }
 
     /// <summary>Sends the fighter through the loading screen's RPC (SetupFight or SetupFriendFight).</summary>
-    public static void SendFighter()
+    private static void SendFighter()
     {
         string rpc = FindView("SetupFriendFight") != 0 ? "SetupFriendFight" : "SetupFight";
         Rpc(rpc, Scene, PlayerId, HitLvl, DefenseLvl, SpeedLvl, SpecialLvl,

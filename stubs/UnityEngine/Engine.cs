@@ -48,8 +48,6 @@ namespace UnityEngine
 
         /// <summary>What the stand-ins were asked to do (URL opened, ad asked, purchase asked, analytics, vibration, sound, errors).</summary>
         public static readonly List<string> Notices = new List<string>();
-        /// <summary>The last lines of Debug.Log.</summary>
-        public static readonly List<string> LogLines = new List<string>();
         /// <summary>Called once a frame after OnGUI, for the network stand-ins.</summary>
         public static event Action FrameEnded;
 
@@ -60,10 +58,7 @@ namespace UnityEngine
         /// <summary>A blank sprite sheet for Resources.LoadAll, holding one sprite per name.</summary>
         public static void RegisterSpriteSheet(string path, IEnumerable<string> names) { spriteSheets[path] = names.ToArray(); }
 
-        public static bool HasScene(string name) { return name != null && scenes.ContainsKey(name); }
-
-        /// <summary>Seeds Random so that a run can be repeated.</summary>
-        public static void Seed(int seed) { Random.generator = new System.Random(seed); }
+        internal static bool HasScene(string name) { return name != null && scenes.ContainsKey(name); }
 
         public static void Notice(string text)
         {
@@ -73,11 +68,6 @@ namespace UnityEngine
 
         public static void Log(string text)
         {
-            LogLines.Add(text);
-            if (LogLines.Count > 2000)
-            {
-                LogLines.RemoveRange(0, 1000);
-            }
             string file = Environment.GetEnvironmentVariable("UNITY_LOG_FILE");
             if (!string.IsNullOrEmpty(file))
             {

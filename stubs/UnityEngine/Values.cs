@@ -149,8 +149,7 @@ namespace UnityEngine
 
     public static class Random
     {
-        /// <summary>The generator; Engine.Seed replaces it so that a run can be repeated.</summary>
-        internal static System.Random generator = new System.Random();
+        private static readonly System.Random generator = new System.Random();
 
         public static float value { get { return (float)generator.NextDouble(); } }
 

@@ -123,6 +123,7 @@ public class FriendConnectionManager : RealTimeMultiplayerListener
         {
             // After a failed connection a new invitation can be sent or received.
             invitationSent = false;
+            created = false;
             //We failed to connect, so start listening to new invitations again:
             pendingInvitation = null;
         }

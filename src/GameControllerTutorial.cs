@@ -57,21 +57,21 @@ public class GameControllerTutorial : GameControllerSingleplayer
     {
         base.Update();
 
-        if (state == GameState.PLAYING && IsStageDone(stage, report, player, specialSkill))
+        if (state == GameState.PLAYING && IsStageDone(stage, player, specialSkill))
         {
             StageCompleted();
         }
     }
 
     /// <summary>
-    /// What ends each stage: a punch that lands, a combo of two, a kick that lands, the special fired.
+    /// What ends each stage: the player's own punch that lands, a combo of two, a kick that lands, the special fired.
     /// </summary>
-    public static bool IsStageDone(int stage, GameReport report, GLPlayer player, GLSpecialSkill specialSkill)
+    public static bool IsStageDone(int stage, GLPlayer player, GLSpecialSkill specialSkill)
     {
         switch (stage)
         {
             case 1:
-                return report.outgoingHits > 0;
+                return player.MaxCombo > 0;
             case 2:
                 return player.MaxCombo >= 2;
             case 3:

@@ -8,11 +8,11 @@ public static class ScreenManager
 {
     /// <summary>
     /// The match modes GameplayInitializer reads back from Args[0]; the loaders write
-    /// OutcomeScreenScript.GameType there, so the two enums keep the same numbers.
+    /// OutcomeScreenScript.GameType there, so the two enums keep the same numbers, from 3.
     /// </summary>
     public enum MatchType
     {
-        TUTORIAL,
+        TUTORIAL = 3,
         SINGLEPLAYER,
         MULTIPLAYER,
         TOURNAMENT

@@ -92,6 +92,9 @@ public class FriendTests
         play.Do("click Match with friend", "click Invite Friend", "peer decline");
         Assert.True(Play.Shows("Invite Friend"));
         Assert.Equal("Menu", Engine.SceneName);
+        play.Do("peer invite Bob 2", "click Accept", "peer send rBobRoom", "frames 5");
+        Assert.Equal("GamePlayLevel2", Engine.SceneName);
+        Assert.Equal(2, GameController.Instance.Player.PlayerId);
     }
 
     [Fact]

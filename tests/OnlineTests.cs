@@ -137,6 +137,9 @@ public class OnlineTests
         Assert.True(Play.Shows("Connection lost") && Play.Shows("You lost"));
         Assert.Equal(1, PreferencesManager.LoadMultiplayerTournamentProgress(1).gamesLost);
         Assert.Equal(0, Play.Saved.ptsXP);
+        play.Do("resume", "click Continue", "click Continue");
+        Assert.Equal("Menu", Engine.SceneName);
+        Assert.Equal(0, Play.Saved.popupsRateCounter);
     }
 
     [Fact]

@@ -121,6 +121,7 @@ public class TrainingTests
         play.Do("click i_pause", "click Abort");
         Assert.Equal("Menu", Engine.SceneName);
         Assert.Equal(0, PreferencesManager.LoadSingleplayerOverallProgress().gamesPlayed);
+        Assert.Equal(0, Play.Saved.popupsShareCounter);
     }
 
     [Fact]

@@ -10,7 +10,9 @@ public class TutorialTests
         Assert.True(Play.Shows("Street fighting 2"));
         play.Do("click Continue");
         Assert.True(Play.Shows("Punch"));
-        play.Do("click OK", "frames 30", "contact 1/ArmLowerRight 2/Head");
+        play.Do("click OK", "frames 30", "contact 2/ArmLowerRight 1/Head", "frames 30");
+        Assert.Equal(1, Play.Saved.tutorialStage);
+        play.Do("contact 1/ArmLowerRight 2/Head");
         Assert.Equal(2, Play.Saved.tutorialStage);
         Assert.True(Play.Shows("Combo"));
         play.Do("click OK", "contact 1/ArmLowerRight 2/Head", "frames 30", "contact 1/ArmLowerRight 2/Body");
@@ -43,21 +45,8 @@ public class TutorialTests
     }
 
     [Fact]
-    public void AStageEndsOnItsOwnActionAndALostKnockoutPlaysItAgain()
+    public void ALostKnockoutPlaysTheStageAgain()
     {
-        GLPlayer player = new GLPlayer(1, 3, 3, 3, 3, Color.white, Color.black, 0, 0, 0, 0, 0, "YOU");
-        GameReport report = new GameReport();
-        Assert.False(GameControllerTutorial.IsStageDone(1, report, player, null));
-        report.outgoingHits = 1;
-        Assert.True(GameControllerTutorial.IsStageDone(1, report, player, null));
-        Assert.False(GameControllerTutorial.IsStageDone(2, report, player, null));
-        player.Combo = 2;
-        Assert.True(GameControllerTutorial.IsStageDone(2, report, player, null));
-        Assert.False(GameControllerTutorial.IsStageDone(3, report, player, null));
-        player.Kicks = 1;
-        Assert.True(GameControllerTutorial.IsStageDone(3, report, player, null));
-        Assert.False(GameControllerTutorial.IsStageDone(4, report, player, new GLSpecialSkill(0, player)));
-
         Play play = new Play(p => p.tutorialStage = 2, tutorialDone: false).Do("click OK");
         GameController.Instance.Player.Life = 0;
         GameController.Instance.GameFinished(1);

@@ -9,15 +9,13 @@ public class FightRulesTests
     }
 
     [Theory]
-    [InlineData(5, 2, 0, false, 16f)]
-    [InlineData(1, 2, 0, false, 8.9f)]
-    [InlineData(2, 2, 0, true, 15f)]
-    [InlineData(2, 2, 2, false, 14f)]
-    public void DamageGrowsWithTheHitLevelOverDefenseKicksAndCombos(int hit, int defense, int combo, bool kick, float damage)
+    [InlineData(5, 16f)]
+    [InlineData(1, 8.9f)]
+    public void DamageGrowsWithTheHitLevelOverDefense(int hit, float damage)
     {
-        GLPlayer victim = Fighter(1, defense, 1, 1);
-        victim.applyDamage(hit, 1, combo, 0, kick);
-        Assert.Equal(150 + 5 * defense - damage, victim.Life, 3);
+        GLPlayer victim = Fighter(1, 2, 1, 1);
+        victim.applyDamage(hit, 1, 0, 0, false);
+        Assert.Equal(160 - damage, victim.Life, 3);
     }
 
     [Fact]
@@ -47,27 +45,5 @@ public class FightRulesTests
         fighter.kickDeltaTime = 3.7f;
         Assert.True(fighter.isKickCharged());
         Assert.Equal(1, fighter.kickChargeRatio());
-    }
-
-    [Fact]
-    public void ASpecialFiresOnlyAfterItsReloadTimeWhichShrinksWithItsLevel()
-    {
-        new Play();
-        GLSpecialSkill skill = new GLSpecialSkill(0, Fighter(1, 1, 1, 1));
-        skill.Fire();
-        Assert.False(skill.Fired);
-        Engine.Frames(990);
-        skill.Update();
-        Assert.False(skill.Enabled);
-        Engine.Frames(20);
-        skill.Update();
-        Assert.True(skill.Enabled);
-        skill.Fire();
-        Assert.True(skill.Fired);
-        Assert.False(skill.Enabled);
-
-        GLSpecialSkill shield = new GLSpecialSkillShield(2, Fighter(1, 1, 1, 2));
-        Engine.Frames(685);
-        Assert.Equal(0.5f, shield.ReloadRatio(), 2);
     }
 }

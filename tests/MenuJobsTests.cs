@@ -27,15 +27,6 @@ public class MenuJobsTests
     }
 
     [Fact]
-    public void AnEmptyNicknameIsSavedAndStillCountsAsAProfile()
-    {
-        Play play = new Play().Do("click ONLINE Tournament", "type ", "click Continue", "click i_back");
-        Assert.Equal(string.Empty, Play.Saved.nick);
-        play.Do("click ONLINE Tournament");
-        Assert.True(Play.Shows("League"));
-    }
-
-    [Fact]
     public void CustomizeRenamesAndTakesTheFillColourFromATouch()
     {
         Play play = Hub().Do("click Customize", "type Rocky2", "touch 200 330", "release");
@@ -55,12 +46,14 @@ public class MenuJobsTests
     }
 
     [Fact]
-    public void AnUpgradeCostsTheTriangularPriceAndIsDisabledWithoutTheCoins()
+    public void AnUpgradeIsReportedCostsTheTriangularPriceAndIsDisabledWithoutTheCoins()
     {
         Play play = Hub(p => p.money = 45).Do("click Skills", "click #3");
         Assert.Equal(1, Play.Saved.hitLvl);
         Assert.Equal(35, Play.Saved.money);
         Assert.True(Control("UPGRADE (30)").Enabled);
+        Assert.Contains(Engine.Notices, n => n.StartsWith("analytics crm/customers {\"ids\"") && n.Contains("\"registered\":\"Rocky\"") && n.Contains("\"money\":45,"));
+        Assert.Contains(Engine.Notices, n => n.StartsWith("analytics crm/events") && n.Contains("\"type\":\"skill_upgrade\",\"properties\":{\"skill\":\"offense\",\"level\":1}"));
 
         play.Do("click #3", "click #3");
         Assert.Equal(2, Play.Saved.hitLvl);

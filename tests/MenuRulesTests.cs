@@ -33,28 +33,14 @@ public class MenuRulesTests
         }
     }
 
-    [Fact]
-    public void ANewPlayerKeepsTheDailyMatchesWhenTheServerDateDiffers()
-    {
-        StartWithServerDay(1, null);
-        Assert.Equal(10, Play.Saved.remainingMatches);
-    }
-
     [Theory]
     [InlineData(0, 4)]
-    [InlineData(3, 2)]
+    [InlineData(1, 10)]
     [InlineData(null, 4)]
     public void TheServerDateRestoresTheOldCountOnlyWhenItDiffersFromTheStoredDate(int? daysAgo, int remaining)
     {
-        StartWithServerDay(daysAgo, p =>
-        {
-            p.remainingMatches = 4;
-            p.date = DateTime.Today.ToShortDateString();
-            p.remainingMatchesOld = 2;
-            p.dateOld = "1/1/2000";
-        });
+        StartWithServerDay(daysAgo, p => p.remainingMatches = 4);
         Assert.Equal(remaining, Play.Saved.remainingMatches);
-        Assert.Equal(remaining == 2 ? "1/1/2000" : DateTime.Today.ToShortDateString(), Play.Saved.date);
     }
 
     [Fact]

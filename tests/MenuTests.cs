@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using Xunit;
 
 public class MenuTests
@@ -19,7 +21,7 @@ public class MenuTests
     [Fact]
     public void TheFirstStartGivesTheDailyMatchesAndASecondStartReadsThemBack()
     {
-        Play play = new Play(p => { p.remainingMatches = 0; p.date = "1/1/2000"; });
+        Play play = new Play(p => { p.remainingMatches = 0; p.date = "1/1/2000"; p.nick = "Rocky"; });
         Assert.Equal(10, Play.Saved.remainingMatches);
         Assert.Equal(1, Play.Saved.adsCounter);
         Assert.True(Play.Saved.isOldInstallation);
@@ -27,5 +29,7 @@ public class MenuTests
         play.Restart();
         Assert.Equal(2, Play.Saved.adsCounter);
         Assert.Equal(10, Play.Saved.remainingMatches);
+        Assert.Equal("Rocky", Play.Saved.nick);
+        Assert.DoesNotContain("Rocky", File.ReadAllText(Environment.GetEnvironmentVariable("PLAYERPREFS_FILE")));
     }
 }

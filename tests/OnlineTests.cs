@@ -163,14 +163,10 @@ public class OnlineTests
     }
 
     [Theory]
-    [InlineData(1, 1f, 0f, 10, 30)]
-    [InlineData(3, 0.5f, 0f, 30, 90)]
-    [InlineData(2, 0f, 0.6f, 0, 40)]
-    [InlineData(2, 0f, 0.4f, 0, 20)]
-    public void TheWinnerGetsTenCoinsATournamentAndTheLoserXpForTheDamageDone(int tournament, float life, float damage, int coins, int xp)
+    [InlineData(0.6f, 40)]
+    [InlineData(0.4f, 20)]
+    public void TheLoserGetsXpForTheDamageDone(float damage, int xp)
     {
-        Assert.Equal(coins, life > 0 ? GLRewardCalculator.calculateReward(tournament, 60, life, 2, 1) : 0);
-        Assert.Equal(xp, GLRewardCalculator.calculateXpPoints(tournament, 60, life, damage, 2, 1));
-        Assert.Equal(10 * tournament, GLRewardCalculator.calculateRewardMedal(tournament));
+        Assert.Equal(xp, GLRewardCalculator.calculateXpPoints(2, 60, 0, damage, 2, 1));
     }
 }

@@ -1,24 +1,32 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using Xunit;
+using Xunit.Sdk;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+[assembly: Play.RemoveSaves]
 
 /// <summary>
 /// Starts the game as example/ does, in this process, on a saved game of its own, and drives it
-/// with the example's input lines.
+/// with the example's input lines. The saves a test's plays made are removed when it ends.
 /// </summary>
 public class Play
 {
+    private static readonly List<string> saves = new List<string>();
     public readonly StringWriter Output = new StringWriter();
-    public readonly string SaveFile = Path.Combine(Path.GetTempPath(), "test-" + Guid.NewGuid().ToString("N") + ".json");
     private Host host;
 
     /// <param name="saved">Changes the saved game before the start, through PreferencesManager.</param>
     /// <param name="tutorialDone">Whether the saved player has finished the tutorial, so the start lands in the menu.</param>
     public Play(Action<PlayerDefinition> saved = null, bool tutorialDone = true)
     {
-        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", SaveFile);
+        string saveFile = Path.Combine(Path.GetTempPath(), "test-" + Guid.NewGuid().ToString("N") + ".json");
+        saves.Add(saveFile);
+        Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", saveFile);
         typeof(GooglePlayGames.FriendPeer).GetField("invitation", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
         GooglePlayGames.FriendPeer.Received.Clear();
         Engine.Notices.Clear();
@@ -86,5 +94,14 @@ public class Play
     public static bool Noticed(string start)
     {
         return Engine.Notices.Any(n => n.StartsWith(start));
+    }
+
+    public class RemoveSavesAttribute : BeforeAfterTestAttribute
+    {
+        public override void After(MethodInfo methodUnderTest)
+        {
+            saves.ForEach(File.Delete);
+            saves.Clear();
+        }
     }
 }

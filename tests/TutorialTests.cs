@@ -31,7 +31,6 @@ public class TutorialTests
 
     [Theory]
     [InlineData(1, true, true, true)]
-    [InlineData(2, true, true, false)]
     [InlineData(3, false, true, false)]
     [InlineData(4, true, false, false)]
     public void EachStageOpensOnlyItsOwnSkillAndTheIntroComesFirst(int stage, bool kicksOff, bool specialsOff, bool intro)

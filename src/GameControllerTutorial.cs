@@ -66,7 +66,7 @@ public class GameControllerTutorial : GameControllerSingleplayer
     /// <summary>
     /// What ends each stage: the player's own punch that lands, a combo of two, a kick that lands, the special fired.
     /// </summary>
-    public static bool IsStageDone(int stage, GLPlayer player, GLSpecialSkill specialSkill)
+    private static bool IsStageDone(int stage, GLPlayer player, GLSpecialSkill specialSkill)
     {
         switch (stage)
         {

@@ -271,7 +271,7 @@ public class ComputerScript : MonoBehaviour
         float attackVelocity = generalSpeedMultiplier;
         Vector2 chaseVelocity = new Vector2(normalizedX * xMultiplier * attackVelocity, normalizedY * yMultiplier * attackVelocity);
         chaseVelocity *= player.SpeedScale; // use speed scale
-        if (chaseVelocity.x != 0 && chaseVelocity.y != 0)
+        if (chaseVelocity.x != 0 || chaseVelocity.y != 0)
         {
             if (!float.IsNaN(chaseVelocity.x) && !float.IsNaN(chaseVelocity.y))
             {

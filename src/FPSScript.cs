@@ -18,9 +18,9 @@ public class FPSScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         timeleft -= Time.deltaTime;
-        // Each frame adds timeScale/deltaTime, so at 60 fps and time scale 1 it adds 60. It reads
-        // zero while paused.
-        accum += Time.timeScale / Time.deltaTime;
+        // Each frame adds timeScale/deltaTime, so at 60 fps and time scale 1 it adds 60. It adds
+        // zero while paused, when deltaTime is zero too.
+        accum += Time.deltaTime > 0 ? Time.timeScale / Time.deltaTime : 0;
         ++frames;
 
         if (timeleft <= 0.0) {

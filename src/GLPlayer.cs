@@ -205,7 +205,8 @@ public class GLPlayer
 		float hatSkillImprovedAmount = incomingHitPower *(1- (selectedHat.skillImprovedAmount/100));
 		float glovesSkillImprovedAmountPower = incomingHitPower *(1+  ((glovesSkillImprovedAmount))/100);
 		
-		incomingHitPower = incomingHitPower- hatSkillImprovedAmount + glovesSkillImprovedAmountPower;
+		// The hat takes its percent off the hit and the attacker's gloves add theirs.
+		incomingHitPower = hatSkillImprovedAmount + glovesSkillImprovedAmountPower - incomingHitPower;
 
 		life -= incomingHitPower;		
 		// Life never goes below zero. Reaching zero disables control and marks the player dead,

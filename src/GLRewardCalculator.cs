@@ -19,8 +19,6 @@ public class GLRewardCalculator
 		} else  {
 			reward = 1;
 		}
-		
-		reward = 2;
 
 		reward *= Mathf.RoundToInt (5f * (float)(level));
 

@@ -295,10 +295,9 @@ public class GameController : Photon.MonoBehaviour
 			alivePlayers.Add(keypair.Key, keypair.Value);
 			if(keypair.Key!=player.PlayerId) {
 				opponents.Add(keypair.Key, keypair.Value);
+				// After the loop this holds the last other player in iteration order.
+				opponent = keypair.Value;
 			}
-			// After the loop this holds the last entry in iteration order, which may be the local
-			// player. With two players it is only the other player if that entry comes last.
-			opponent = keypair.Value;
 		}
 		
 	}

@@ -119,11 +119,10 @@ public class GameControllerSingleplayer : GameController
         List<GameReport> reports = new List<GameReport>();
         progress = overallProgress;
 
-        // With no earlier reports a one-element array is made, so the saved list starts with a
-        // default entry before the first real report.
+        // With no earlier reports the list starts empty, so the first real report comes first.
         if (progress.gamesReports == null)
         {
-            progress.gamesReports = new GameReport[1];
+            progress.gamesReports = new GameReport[0];
         }
 
         reports.AddRange(progress.gamesReports);
@@ -178,12 +177,15 @@ public class GameControllerSingleplayer : GameController
 
     public override void CloseGame()
     {
-        // After a win the menu is loaded with argument 2, and then loaded again without arguments.
+        // After a win the menu is loaded with argument 2, otherwise without arguments.
         if (report.won)
         {
             ScreenManager.LoadLevel("Menu", new object[] { 2 });
         }
-        ScreenManager.LoadLevel("Menu");
+        else
+        {
+            ScreenManager.LoadLevel("Menu");
+        }
     }
 
     public override void IncommingHit(int playerId, Vector2 position, bool kick)
@@ -285,7 +287,8 @@ public class GameControllerSingleplayer : GameController
         // Setting kickDeltaTime to 10 marks the kick as charged at once.
         player.kickDeltaTime = 10f;
 
-        if (specialSkill != null)
+        // specialSkill is the local player's, so only the local player's pickup enables it.
+        if (specialSkill != null && IsPlayerOfClient(player))
         {
             specialSkill.Enabled = true;
         }

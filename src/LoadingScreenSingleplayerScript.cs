@@ -79,7 +79,7 @@ public class LoadingScreenSingleplayerScript : MonoBehaviour {
           calculateSkill(difficultyId2), calculateSkill(difficultyId2), calculateSkill(difficultyId2), calculateSkill(difficultyId2),
           Color.cyan, Color.black, skill2, 0, 0, 0, 0, "OPPONENT 2");
       this.players.Add(opponent2.PlayerId, opponent2);
-      opponent2.DifficultyLvl = difficultyId1;
+      opponent2.DifficultyLvl = difficultyId2;
     }
     if (difficultyId3 > 0) {
       int skill3 = random.Next(3);
@@ -87,7 +87,7 @@ public class LoadingScreenSingleplayerScript : MonoBehaviour {
           calculateSkill(difficultyId3), calculateSkill(difficultyId3), calculateSkill(difficultyId3), calculateSkill(difficultyId3),
           Color.yellow, Color.black, skill3, 0, 0, 0, 0, "OPPONENT 3");
       this.players.Add(opponent3.PlayerId, opponent3);
-      opponent3.DifficultyLvl = difficultyId1;
+      opponent3.DifficultyLvl = difficultyId3;
     }
 
     float ratio = 0.8f;

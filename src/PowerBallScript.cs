@@ -39,9 +39,8 @@ public class PowerBallScript : MonoBehaviour
 	private void Update( )
 	{
 		dt += Time.deltaTime;
-		// Divides by the total time since the game started, so the interpolation between physics
-		// steps becomes finer the longer a match runs.
-		float lerpCoef = dt / Time.fixedTime;
+		// The share of the physics step passed since the last FixedUpdate, which resets dt.
+		float lerpCoef = dt / Time.fixedDeltaTime;
 
 		// Scale lerp
 		if ( ( scale < this.size ) && lerpCoef < 1 )

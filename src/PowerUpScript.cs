@@ -9,6 +9,9 @@ public class PowerUpScript : MonoBehaviour
 
 	public PowerUpsGenerator.PowerUpType Type;
 
+	// Destroy waits for the frame's end, so a second part touching in the same step is ignored.
+	private bool taken;
+
 	void Start( ) {}
 
 	void Update( )
@@ -24,6 +27,10 @@ public class PowerUpScript : MonoBehaviour
 
 	private void OnTriggerEnter2D(Collider2D c)
     {
+		if ( taken ) {
+			return;
+		}
+
 		// The tag of the touching part must be a numeric player id; a collider with no rigidbody,
 		// or a non-numeric tag, makes this throw.
 		Rigidbody2D rb = c.GetComponent<Rigidbody2D>( );
@@ -39,6 +46,8 @@ public class PowerUpScript : MonoBehaviour
 		// Get player
 		GLPlayer plr = null;
 		GameController.Instance.Players.TryGetValue( aux, out plr );
+
+		taken = true;
 
 		// The boolean marks whether the effect is meant for the other players instead of the one
 		// who touched it.

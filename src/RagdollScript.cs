@@ -703,6 +703,8 @@ public class RagdollScript : Photon.MonoBehaviour
     {
         smallDelta = 0;
         small = true;
+        // As in SetBig, the two are mutually exclusive, so a pending big reset cannot undo this.
+        big = false;
 
         int i = 0;
 

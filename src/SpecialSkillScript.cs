@@ -14,8 +14,8 @@ public class SpecialSkillScript : MonoBehaviour
     // Use this for initialization
     void Awake()
     {
-        // Awake runs during Instantiate, before Ready sets the tag on the new object, so the id
-        // here comes from the prefab's tag.
+        // RagdollScript, the component before this one on every fighter, has already tagged the
+        // object with its owner's id in its own Awake.
         int id = Convert.ToInt32(gameObject.tag);
 
         GLPlayer p = null;

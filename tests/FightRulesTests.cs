@@ -23,7 +23,7 @@ public class FightRulesTests
     {
         GLPlayer victim = Fighter(1, 2, 1, 1, hat: 1013);
         victim.applyDamage(5, 1, 0, 10, false);
-        Assert.Equal(160 - 16 * 0.05f - 16 * 1.1f, victim.Life, 3);
+        Assert.Equal(160 - 16 * (1 - 0.05f + 0.1f), victim.Life, 3);
 
         victim.Life = 5;
         victim.ControlEnabled = true;

@@ -106,8 +106,8 @@ public class OnlineTests
         Peer.Life = 1;
         play.Do("contact 1/ArmLowerRight 2/Head", "frames 30", "contact 1/ArmLowerRight 2/Head");
         Assert.True(Play.Shows("You won!"));
-        Assert.Equal(10, Play.Saved.money);
-        Assert.Equal(30, Play.Saved.ptsXP);
+        Assert.Equal(15, Play.Saved.money);
+        Assert.Equal(45, Play.Saved.ptsXP);
         Assert.Equal(9, Play.Saved.remainingMatches);
         Assert.Equal(1, PreferencesManager.LoadMultiplayerTournamentProgress(1).gamesWon);
         Assert.Equal(1, PreferencesManager.LoadMultiplayerOverallTournamentProgress().gamesPlayed);

@@ -16,6 +16,12 @@ public class TrainingTests
 
     private static Rigidbody2D Part(string part) { return Engine.FindPart(part).GetComponent<Rigidbody2D>(); }
 
+    /// <summary>Places a power-up as PowerUpsGeneratorSingleplayer does.</summary>
+    private static void PowerUp(string name)
+    {
+        Object.Instantiate(Resources.Load("PowerUps/" + name, typeof(GameObject)), new Vector3(0, 0, 9), Quaternion.identity);
+    }
+
     [Fact]
     public void AMatchShowsTheHudAndGoesLiveAfterThreeSecondsWithTheComputerActing()
     {
@@ -27,10 +33,15 @@ public class TrainingTests
         Assert.False(GameController.Instance.Player.ControlEnabled);
         Assert.Equal(new Vector2(), Part("2/ArmLowerRight").appliedForce);
 
-        Engine.FindPart("1/Body").transform.position = new Vector3(-1.5f, 0.5f, 9);
         Engine.Frames(160);
         Assert.True(GameController.Instance.Player.ControlEnabled);
-        Assert.NotEqual(new Vector2(), Part("2/ArmLowerRight").appliedForce);
+        Assert.True(Part("2/ArmLowerRight").appliedForce.x < 0);
+
+        // Near the top wall it steers down, away from it.
+        Engine.FindPart("2/ArmLowerRight").transform.position = new Vector3(1.5f, 8, 9);
+        Part("2/ArmLowerRight").appliedForce = new Vector2();
+        Engine.Frames(2);
+        Assert.True(Part("2/ArmLowerRight").appliedForce.y < 0);
     }
 
     [Fact]
@@ -74,6 +85,10 @@ public class TrainingTests
         play.Do("frames 1000", "touch 20 50", "release");
         Assert.True(Play.Noticed("spawned PowerBall"));
         Assert.False(GameController.Instance.SpecialSkill.Enabled);
+
+        PowerUp("PowerUpCharge");
+        play.Do("contact 2/Body PowerUpCharge(Clone)");
+        Assert.False(GameController.Instance.SpecialSkill.Enabled);
     }
 
     [Fact]
@@ -106,6 +121,17 @@ public class TrainingTests
         play.Do("contact 1/Body " + powerUp);
         Assert.Null(GameObject.Find(powerUp));
         Assert.True(Play.Noticed("sound power_up"));
+    }
+
+    [Fact]
+    public void ASmallPowerUpTakenWhileBigLastsItsOwnTenSeconds()
+    {
+        Play play = Match().Do("frames 160");
+        PowerUp("PowerUpBig");
+        play.Do("contact 1/Body PowerUpBig(Clone)", "frames 250");
+        PowerUp("PowerUpSmall");
+        play.Do("contact 1/Body PowerUpSmall(Clone)", "frames 300");
+        Assert.True(GameController.Instance.PlayersGameObjects[1].transform.localScale.x < 0.5f);
     }
 
     [Fact]

@@ -623,6 +623,7 @@ namespace UnityEngine
         public static float time { get { return Engine.time; } }
         public static float deltaTime { get { return Engine.deltaTime; } }
         public static float fixedTime { get { return Engine.time; } }
+        public static float fixedDeltaTime { get { return Engine.Step; } }
         public static float realtimeSinceStartup { get { return Engine.realtime; } }
         public static float timeSinceLevelLoad { get { return Engine.time - Engine.levelLoadTime; } }
         /// <summary>0 freezes game time and FixedUpdate; realtimeSinceStartup goes on.</summary>

@@ -62,6 +62,11 @@ public class FriendConnectionManager : RealTimeMultiplayerListener
         InfinarioController.Instance.ReportInvitationSentGame();
 
         Social.localUser.Authenticate((bool success) => {
+            // A failed or cancelled sign-in sends nothing and leaves the saved flag as it was.
+            if (!success)
+            {
+                return;
+            }
             PreferencesManager.PlayerDefinition.signedInGPS = true;
             PreferencesManager.SavePlayerDefinition();
             created = true;
@@ -75,9 +80,15 @@ public class FriendConnectionManager : RealTimeMultiplayerListener
 
     public void AcceptFromInbox()
     {
-        // As when accepting one invitation: ConnectionFailed reflects only this attempt.
+        // As when accepting one invitation: ConnectionFailed reflects only this attempt, and this
+        // player joins as the one who accepted.
         connectionFailed = false;
+        created = false;
         Social.localUser.Authenticate((bool success) => {
+            if (!success)
+            {
+                return;
+            }
             PreferencesManager.PlayerDefinition.signedInGPS = true;
             PreferencesManager.SavePlayerDefinition();
 
@@ -99,10 +110,12 @@ public class FriendConnectionManager : RealTimeMultiplayerListener
     public void AcceptInvitation()
     {
         // Take the invitation and clear the field before authenticating, so the callback accepts
-        // this one even if a new invitation replaces pendingInvitation meanwhile.
+        // this one even if a new invitation replaces pendingInvitation meanwhile. An invitation
+        // this player sent earlier no longer makes it the creator.
         Invitation invitationToAccept = pendingInvitation;
         pendingInvitation = null;
         connectionFailed = false;
+        created = false;
 
         Social.localUser.Authenticate((bool success) => {
             InfinarioController.Instance.ReportInvitationAcceptedGame();
@@ -124,6 +137,7 @@ public class FriendConnectionManager : RealTimeMultiplayerListener
             // After a failed connection a new invitation can be sent or received.
             invitationSent = false;
             created = false;
+            connectionFailed = true;
             //We failed to connect, so start listening to new invitations again:
             pendingInvitation = null;
         }
@@ -278,10 +292,12 @@ public class FriendConnectionManager : RealTimeMultiplayerListener
         if (shouldAutoAccept)
         {
             connectionFailed = false;
+            created = false;
+            // Cleared now, as in AcceptInvitation, so a newer invitation arriving meanwhile stays.
+            pendingInvitation = null;
             Social.localUser.Authenticate((bool success) => {
                 InfinarioController.Instance.ReportInvitationAcceptedGame();
                 PlayGamesPlatform.Instance.RealTime.AcceptInvitation(invitation.InvitationId, instance);
-                pendingInvitation = null;
             });
         }
         else

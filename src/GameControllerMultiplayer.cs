@@ -109,8 +109,10 @@ public class GameControllerMultiplayer : GameController
             object[] args = new object[] { 2 };
             ScreenManager.LoadLevel("Menu", args);
         }
-
-        ScreenManager.LoadLevel("Menu");
+        else
+        {
+            ScreenManager.LoadLevel("Menu");
+        }
     }
 
     #endregion
@@ -275,7 +277,7 @@ public class GameControllerMultiplayer : GameController
     {
         List<GameReport> reports = new List<GameReport>();
         if (progress.gamesReports == null)
-            progress.gamesReports = new GameReport[1];
+            progress.gamesReports = new GameReport[0];
         reports.AddRange(progress.gamesReports);
         reports.Add(report);
         progress.gamesReports = reports.ToArray();

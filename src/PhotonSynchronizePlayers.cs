@@ -68,7 +68,7 @@ public class PhotonSynchronizePlayers : Photon.MonoBehaviour {
 			}
 
 			// A snapshot is consumed only after the previous one has been shown for its Delay.
-			if (ragdollPositions.Count > 0 && ragdollPositions.Peek().Delay <= Time.time - lastUsedPositionTime){
+			if (ragdollPositions.Count > 0 && ragdollPosition.Delay <= Time.time - lastUsedPositionTime){
 				lastRagdollPosition = ragdollPosition;
 				ragdollPosition = ragdollPositions.Dequeue ();
 

@@ -98,6 +98,14 @@ public class FriendTests
     }
 
     [Fact]
+    public void AcceptingAnInvitationWhileOwnIsPendingJoinsAsTheOneInvited()
+    {
+        FriendScreen().Do("click Invite Friend", "peer invite Bob 2", "click Accept", "peer send rBobRoom", "frames 5");
+        Assert.Equal("GamePlayLevel2", Engine.SceneName);
+        Assert.Equal(2, GameController.Instance.Player.PlayerId);
+    }
+
+    [Fact]
     public void TheEndSpendsADailyMatchLeavesTheRoomAndPaysNothing()
     {
         Play play = InvitedFight(FriendScreen());
@@ -186,6 +194,7 @@ public class FriendConnectionRulesTests
         Assert.True(manager.InvitationSent);
         manager.OnRoomConnected(false);
         Assert.False(manager.InvitationSent);
+        Assert.True(manager.ConnectionFailed);
 
         manager.OnLeftRoom();
         Assert.True(manager.ConnectionFailed);

@@ -7,9 +7,12 @@ public class AchievementState  {
 
 
 	public int level;
+	// The 100-wins and level-10 achievements keep baselines of their own.
+	public int level10;
 
 	public int gamesPlayed;
 	public int gamesWon;
+	public int gamesWon100;
 	public int medalsWon;
 	public int beltsWon;
 

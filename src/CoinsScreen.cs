@@ -208,9 +208,8 @@ public class CoinsScreen : MenuScreen
 	}
 	
 	private void onSocialActionFinished(Provider provider, SocialActionType action, string payload) {
-		// Every finished story update grants 4 gold; only the greyed button stops repeats, so a
-		// second post arriving through this event still pays again.
-		if(action == SocialActionType.UPDATE_STORY) {
+		// The first finished story update grants 4 gold; later ones find sharedFacebook set.
+		if(action == SocialActionType.UPDATE_STORY && !PreferencesManager.PlayerDefinition.sharedFacebook) {
 			PlayerDefinition pd = PreferencesManager.PlayerDefinition;
 			pd.gold += 4f;
 			pd.sharedFacebook = true;

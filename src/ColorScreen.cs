@@ -73,9 +73,8 @@ public class ColorScreen : MenuScreen
 		
 		Vector2 pos1 = playerDef.fillClrPos + clrSpacePos1;
 		GUI.DrawTexture(clrSpaceRect1, clrSpaceTexture);
-		// The fill marker is 10 units and unscaled, while the outline marker below scales with
-		// ratio.
-		GUI.DrawTexture(new Rect(pos1.x - 5, pos1.y - 5, 10, 10), clrSpaceRing);
+		// The fill marker scales with ratio, as the outline marker below does.
+		GUI.DrawTexture(new Rect(pos1.x - 5 * ratio, pos1.y - 5 * ratio, 10 * ratio, 10 * ratio), clrSpaceRing);
 		Vector2 mousePos = Event.current.mousePosition;
 		Event e = Event.current;
 		if (clrSpaceInRect1.Contains(e.mousePosition) && e.isMouse == true)

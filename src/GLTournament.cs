@@ -173,7 +173,7 @@ public class GLTournament
 			s = "no specials";
 			break;
 		case TournamentRule.NO_PUWER_UPS:
-			s = "power-ups";
+			s = "no power-ups";
 			break;
 		}
 		

@@ -50,8 +50,8 @@ public class PlaylistScript : MonoBehaviour
 			// Update the timer
 			timer += Time.deltaTime;
 			
-			// If end of a clip was reached play next
-			if ( timer > currentAudioClipLength ) {
+			// If end of a clip was reached play next, once music is on
+			if ( timer > currentAudioClipLength && PreferencesManager.PlayerDefinition.music ) {
 				
 				// Check if we should and can loop
 				if ( iterator + 1 == audioClips.Length ) {
@@ -83,8 +83,7 @@ public class PlaylistScript : MonoBehaviour
 	
 	private void PlayCurrentClip( )
     {
-		// With music off no clip starts and the timer is not reset, so Update keeps trying to
-		// advance each frame.
+		// With music off no clip starts; Update moves on only once music is on again.
 		if ( !PreferencesManager.PlayerDefinition.music ) 
         {
             return;

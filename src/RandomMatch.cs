@@ -85,7 +85,7 @@ public class RandomMatch
         List<GameReport> reports = new List<GameReport>();
         if (progress.gamesReports == null)
         {
-            progress.gamesReports = new GameReport[1];
+            progress.gamesReports = new GameReport[0];
         }
         reports.AddRange(progress.gamesReports);
         reports.Add(report);

@@ -31,7 +31,10 @@ public class ShareWindow: BaseWindow
 		{
 			Showing = false;
 			// Handlers are attached only on accept; after login, the login handler triggers the
-			// share.
+			// share. Those left from an earlier accept whose login or post failed are taken off
+			// first, so each is attached once.
+			ProfileEvents.OnSocialActionFinished -= onSocialActionFinished;
+			ProfileEvents.OnLoginFinished -= onLoginFinished;
 			ProfileEvents.OnSocialActionFinished += onSocialActionFinished;
 			ProfileEvents.OnLoginFinished += onLoginFinished;
 			InfinarioController.Instance.ReportPopupShareAccept();

@@ -662,12 +662,12 @@ public class TournamentProgressScreen : MenuScreen {
 			});
 		}
 		
-		// Both win achievements compare against the same saved gamesWon, and each callback
-		// overwrites it.
-		if (lastAchievementsState.gamesWon < 100 && (progress.gamesWon - lastAchievementsState.gamesWon > 0)) {
-			GooglePlayGames.PlayGamesPlatform.Instance.IncrementAchievement(TournamentProgressScreen.AchWin100Games, progress.gamesWon - lastAchievementsState.gamesWon, (bool success) => {
+		// Each win achievement compares against its own saved count, so one that fails keeps its
+		// baseline when the other succeeds.
+		if (lastAchievementsState.gamesWon100 < 100 && (progress.gamesWon - lastAchievementsState.gamesWon100 > 0)) {
+			GooglePlayGames.PlayGamesPlatform.Instance.IncrementAchievement(TournamentProgressScreen.AchWin100Games, progress.gamesWon - lastAchievementsState.gamesWon100, (bool success) => {
 				if (success) {
-					lastAchievementsState.gamesWon = progress.gamesWon;
+					lastAchievementsState.gamesWon100 = progress.gamesWon;
 					PreferencesManager.SaveLastAchievementState(lastAchievementsState);
 				}
 			});
@@ -700,10 +700,10 @@ public class TournamentProgressScreen : MenuScreen {
 			});
 		}
 		
-		if (lastAchievementsState.level < 10 && (playerDef.lvl - lastAchievementsState.level > 0)) {
-			GooglePlayGames.PlayGamesPlatform.Instance.IncrementAchievement(TournamentProgressScreen.AchLevel10, playerDef.lvl - lastAchievementsState.level, (bool success) => {
+		if (lastAchievementsState.level10 < 10 && (playerDef.lvl - lastAchievementsState.level10 > 0)) {
+			GooglePlayGames.PlayGamesPlatform.Instance.IncrementAchievement(TournamentProgressScreen.AchLevel10, playerDef.lvl - lastAchievementsState.level10, (bool success) => {
 				if (success) {
-					lastAchievementsState.level = playerDef.lvl;
+					lastAchievementsState.level10 = playerDef.lvl;
 					PreferencesManager.SaveLastAchievementState(lastAchievementsState);
 				}
 			});

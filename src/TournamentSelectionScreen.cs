@@ -30,6 +30,8 @@ public class TournamentSelectionScreen : MenuScreen {
         foreach (var tournament in tournaments) {
             MultiplayerTournamentProgress progress = PreferencesManager.LoadMultiplayerTournamentProgress(tournament.TournamentId);
             progresses.Add(progress);
+            // 1-based, as on the other screens: index 1 is the first tournament.
+            index++;
             if (index == 1 || (progress != null && progress.tournamentCompletedTimes > 0)) {
                 tournament.Unlocked = true;
             }

@@ -257,6 +257,4 @@ public class FriendScreen : MenuScreen
     {
         progress = PreferencesManager.LoadSingleplayerOverallProgress();
     }
-
-    private static Action<bool> jv = null;
 }

@@ -14,7 +14,7 @@ public class GLSpecialSkill
 	
 	protected float timeToReload = 20; // in seconds
 	
-	protected float ju = 7; // in seconds
+	protected float effectDuration = 7; // in seconds
 	
 	protected GLPlayer player;
 
@@ -29,11 +29,11 @@ public class GLSpecialSkill
 	}
 	
 	/// <summary>
-	/// Each special level removes 7.5% of the reload, then ju is added, e.g. 24 at level 2 with ju
-	/// 7 gives 24 - 3.6 + 7 = 27.4.
+	/// Each special level removes 7.5% of the reload, then effectDuration is added, e.g. 24 at
+	/// level 2 with effectDuration 7 gives 24 - 3.6 + 7 = 27.4.
 	/// </summary>
 	protected void RecalculateReloadTimeWithLvl () {
-		this.timeToReload = this.timeToReload - (0.075f * (this.timeToReload * this.player.SpecialLvl)) + this.ju;
+		this.timeToReload = this.timeToReload - (0.075f * (this.timeToReload * this.player.SpecialLvl)) + this.effectDuration;
 	}
 	
 	public void Fire () {

@@ -4,8 +4,8 @@ public class GLSpecialSkillInvisible : GLSpecialSkill
 	{
 		this.level = level;
 		this.timeToReload = 24;
-		this.ju = 7;
-		// Runs after the base and ju are set because the formula reads both.
+		this.effectDuration = 7;
+		// Runs after the base and effectDuration are set because the formula reads both.
 		this.RecalculateReloadTimeWithLvl();
 	}
 	
@@ -32,8 +32,8 @@ public class GLSpecialSkillInvisible : GLSpecialSkill
 	{
 		base.Update ();
 		
-		// Invisibility ends ju seconds after firing; checking fired stops it from ending twice.
-		if (this.fired && (UnityEngine.Time.time > (this.firedTime+this.ju))) {
+		// Invisibility ends effectDuration seconds after firing; checking fired stops it from ending twice.
+		if (this.fired && (UnityEngine.Time.time > (this.firedTime+this.effectDuration))) {
 			this.FireImpactEnded();
 		}
 		

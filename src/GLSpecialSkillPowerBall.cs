@@ -10,7 +10,7 @@ public class GLSpecialSkillPowerBall : GLSpecialSkill
 	{
 		this.level = level;
 		this.timeToReload = 24;
-		this.ju = 0;
+		this.effectDuration = 0;
 		this.RecalculateReloadTimeWithLvl();
 	}
 
@@ -31,7 +31,7 @@ public class GLSpecialSkillPowerBall : GLSpecialSkill
 	{
 		base.FireImpactEnded ();
 		
-		// Destroys the ball only if one exists, then clears the reference. With ju at 0, the level
+		// Destroys the ball only if one exists, then clears the reference. With effectDuration at 0, the level
 		// formula adds nothing to the reload.
 		if (this.powerBallGameObject != null) {
 			GameController.Instance.DestroyPowerBall(this.powerBallGameObject);

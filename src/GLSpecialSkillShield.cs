@@ -4,7 +4,7 @@ public class GLSpecialSkillShield : GLSpecialSkill
 	{
 		this.level = level;
 		this.timeToReload = 24;
-		this.ju = 7;
+		this.effectDuration = 7;
 		this.RecalculateReloadTimeWithLvl();
 	}
 	
@@ -27,8 +27,8 @@ public class GLSpecialSkillShield : GLSpecialSkill
 	{
 		base.Update ();
 		
-		// Untouchable ends ju seconds after firing, and the same 7 was added to the reload.
-		if (this.fired && (UnityEngine.Time.time > (this.firedTime+this.ju))) {
+		// Untouchable ends effectDuration seconds after firing, and the same 7 was added to the reload.
+		if (this.fired && (UnityEngine.Time.time > (this.firedTime+this.effectDuration))) {
 			this.FireImpactEnded();
 		}
 		

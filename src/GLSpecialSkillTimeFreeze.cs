@@ -28,7 +28,7 @@ public class GLSpecialSkillTimeFreeze : GLSpecialSkill
 		base.Update ();
 		
 		// Opponents return to normal speed duration seconds after firing; duration is separate
-		// from ju.
+		// from effectDuration.
 		if (this.fired && (UnityEngine.Time.time > (this.firedTime+this.duration))) {
 			this.FireImpactEnded();
 		}

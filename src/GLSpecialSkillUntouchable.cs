@@ -6,7 +6,7 @@ public class GLSpecialSkillUntouchable : GLSpecialSkill
 	{
 		this.level = level;
 		this.timeToReload = 22;
-		// ju keeps the base value of 7, so the reload at level 0 is 22 + 7 = 29.
+		// effectDuration keeps the base value of 7, so the reload at level 0 is 22 + 7 = 29.
 		this.RecalculateReloadTimeWithLvl();
 	}
 	
@@ -29,7 +29,7 @@ public class GLSpecialSkillUntouchable : GLSpecialSkill
 	{
 		base.Update ();
 		
-		// Ends after duration, not ju.
+		// Ends after duration, not effectDuration.
 		if (this.fired && (UnityEngine.Time.time > (this.firedTime+this.duration))) {
 			this.FireImpactEnded();
 		}

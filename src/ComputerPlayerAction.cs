@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// One step of the computer player's plan, run once per FixedUpdate. Position is a direction,
-/// normalised when applied. A non-zero Angular is written to the body's angular velocity.
+/// One step of the computer player's plan, run once per FixedUpdate. Direction is normalised when
+/// applied. A non-zero Angular is written to the body's angular velocity.
 /// </summary>
 public class ComputerPlayerAction {
 
@@ -14,9 +14,9 @@ public class ComputerPlayerAction {
 		SPECIAL
 	}
 	
-	public ComputerPlayerAction(ActionType type, Vector2 position, float angular) {
+	public ComputerPlayerAction(ActionType type, Vector2 direction, float angular) {
 		this.type = type;
-		this.position = position;
+		this.direction = direction;
 		this.angular = angular;
     }
 
@@ -25,9 +25,9 @@ public class ComputerPlayerAction {
 		set { type = value; }
 	}
 
-	public Vector2 Position {
-		get { return position; }
-		set { position = value; }
+	public Vector2 Direction {
+		get { return direction; }
+		set { direction = value; }
 	}
 	
 	public float Angular {
@@ -36,6 +36,6 @@ public class ComputerPlayerAction {
 	}
 	
 	private ActionType type;
-	private Vector2 position;
+	private Vector2 direction;
 	private float angular;
 }

@@ -182,26 +182,26 @@ public class ComputerScript : MonoBehaviour
         else //close enough => attack
         {
             Vector2 transferredNormal = new Vector2();
-            Vector2 hentVector =
+            Vector2 bodyToHeadVector =
                 head.GetComponent<Rigidbody2D>().position -
                 body.GetComponent<Rigidbody2D>().position;
             // The two perpendiculars of this ragdoll's body-to-head axis, pointing in opposite
             // directions.
-            Vector2 normal1 = new Vector2(hentVector.y, -hentVector.x);
-            Vector2 normal2 = new Vector2(-hentVector.y, hentVector.x);
+            Vector2 normal1 = new Vector2(bodyToHeadVector.y, -bodyToHeadVector.x);
+            Vector2 normal2 = new Vector2(-bodyToHeadVector.y, bodyToHeadVector.x);
 
-            Vector2 oentVector =
+            Vector2 bodyToOpponentHeadVector =
                 opponentHead.GetComponent<Rigidbody2D>().position -
                 body.GetComponent<Rigidbody2D>().position;
-            Vector2 oppNormal = new Vector2(oentVector.y, -oentVector.x);
+            Vector2 oppNormal = new Vector2(bodyToOpponentHeadVector.y, -bodyToOpponentHeadVector.x);
             // Defines a line through this body, perpendicular to the direction of the opponent's
             // head. The sign of opponentSide says which side of it the leg is on, and that side
             // picks the spin direction and push normal.
-            float opponentLineSlope = -oppNormal.x*body.GetComponent<Rigidbody2D>().position.x -
-                                      oppNormal.y*body.GetComponent<Rigidbody2D>().position.y;
-            float position = oppNormal.x*leg.GetComponent<Rigidbody2D>().position.x +
-                             oppNormal.y*leg.GetComponent<Rigidbody2D>().position.y;
-            float opponentSide = position + opponentLineSlope;
+            float opponentLineOffset = -oppNormal.x*body.GetComponent<Rigidbody2D>().position.x -
+                                       oppNormal.y*body.GetComponent<Rigidbody2D>().position.y;
+            float legProjection = oppNormal.x*leg.GetComponent<Rigidbody2D>().position.x +
+                                  oppNormal.y*leg.GetComponent<Rigidbody2D>().position.y;
+            float opponentSide = legProjection + opponentLineOffset;
             if (opponentSide < 0)
             {
                 angularVelocity = -kickingSpeed;
@@ -247,8 +247,8 @@ public class ComputerScript : MonoBehaviour
             specialSkill.Fire();
             return;
         }
-        float nMX = action.Position.x;
-        float nMY = action.Position.y;
+        float directionX = action.Direction.x;
+        float directionY = action.Direction.y;
 
         if (action.Type == ComputerPlayerAction.ActionType.CHASING)
         {
@@ -265,9 +265,9 @@ public class ComputerScript : MonoBehaviour
 
         // The direction is scaled to unit length, then to the speed. For example, at speed 8 a
         // kick uses 0.8 × 8 = 6.4, times SpeedScale, times 15 as force.
-        float vectorLength = Mathf.Sqrt(nMX*nMX + nMY*nMY);
-        float normalizedX = nMX/vectorLength;
-        float normalizedY = nMY/vectorLength;
+        float vectorLength = Mathf.Sqrt(directionX*directionX + directionY*directionY);
+        float normalizedX = directionX/vectorLength;
+        float normalizedY = directionY/vectorLength;
         float attackVelocity = generalSpeedMultiplier;
         Vector2 chaseVelocity = new Vector2(normalizedX * xMultiplier * attackVelocity, normalizedY * yMultiplier * attackVelocity);
         chaseVelocity *= player.SpeedScale; // use speed scale

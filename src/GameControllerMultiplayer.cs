@@ -84,12 +84,12 @@ public class GameControllerMultiplayer : GameController
     {
         base.GameStarted();
 
-        GameObject gameObject;
-        this.playersGameObjects.TryGetValue(this.player.PlayerId, out gameObject);
-        this.playerGameObject = gameObject;
-        if (gameObject != null)
+        GameObject playerGameObject;
+        this.playersGameObjects.TryGetValue(this.player.PlayerId, out playerGameObject);
+        this.playerGameObject = playerGameObject;
+        if (playerGameObject != null)
         {
-            SpecialSkillScript specialSkillScript = gameObject.GetComponent<SpecialSkillScript>();
+            SpecialSkillScript specialSkillScript = playerGameObject.GetComponent<SpecialSkillScript>();
             this.specialSkill = specialSkillScript.SpecialSkillActivator;
         }
     }
@@ -404,17 +404,17 @@ public class GameControllerMultiplayer : GameController
         if (!IsGameServer())
             return;
 
-        GameObject player;
-        this.playersGameObjects.TryGetValue(playerId, out player);
+        GameObject playerGameObject;
+        this.playersGameObjects.TryGetValue(playerId, out playerGameObject);
 
 
-        GLPlayer player2;
-        this.players.TryGetValue(playerId, out player2);
+        GLPlayer player;
+        this.players.TryGetValue(playerId, out player);
 
-        player2.kickDeltaTime = 0;
-        player2.IsKicking = true;
+        player.kickDeltaTime = 0;
+        player.IsKicking = true;
 
-        player.SendMessage("MakeKickClockwise");
+        playerGameObject.SendMessage("MakeKickClockwise");
     }
 
     [RPC]
@@ -425,17 +425,17 @@ public class GameControllerMultiplayer : GameController
         if (!IsGameServer())
             return;
 
-        GameObject player;
-        this.playersGameObjects.TryGetValue(playerId, out player);
+        GameObject playerGameObject;
+        this.playersGameObjects.TryGetValue(playerId, out playerGameObject);
 
 
-        GLPlayer player2;
-        this.players.TryGetValue(playerId, out player2);
+        GLPlayer player;
+        this.players.TryGetValue(playerId, out player);
 
-        player2.kickDeltaTime = 0;
-        player2.IsKicking = true;
+        player.kickDeltaTime = 0;
+        player.IsKicking = true;
 
-        player.SendMessage("MakeKickCounterClockwise");
+        playerGameObject.SendMessage("MakeKickCounterClockwise");
     }
 
     [RPC]
@@ -446,10 +446,10 @@ public class GameControllerMultiplayer : GameController
         if (!IsGameServer())
             return;
 
-        GameObject player;
-        this.playersGameObjects.TryGetValue(playerId, out player);
+        GameObject playerGameObject;
+        this.playersGameObjects.TryGetValue(playerId, out playerGameObject);
 
-        player.SendMessage("FireSpecialSkill");
+        playerGameObject.SendMessage("FireSpecialSkill");
     }
 
 

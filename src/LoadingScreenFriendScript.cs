@@ -80,9 +80,9 @@ public class LoadingScreenFriendScript : Photon.MonoBehaviour {
     this.players.Clear();
     Screen.sleepTimeout = SleepTimeout.NeverSleep;
 
-    float ratio = 0.8f;
-    Skin.label.fontSize = Mathf.RoundToInt(16 * ScreenHelper.GetScreenRatio() * ratio);
-    Skin.button.fontSize = Mathf.RoundToInt(20 * ScreenHelper.GetScreenRatio() * ratio);
+    float fontScale = 0.8f;
+    Skin.label.fontSize = Mathf.RoundToInt(16 * ScreenHelper.GetScreenRatio() * fontScale);
+    Skin.button.fontSize = Mathf.RoundToInt(20 * ScreenHelper.GetScreenRatio() * fontScale);
   }
 
   private void Update() {

@@ -90,9 +90,9 @@ public class LoadingScreenSingleplayerScript : MonoBehaviour {
       opponent3.DifficultyLvl = difficultyId3;
     }
 
-    float ratio = 0.8f;
-    Skin.label.fontSize = Mathf.RoundToInt(16 * ScreenHelper.GetScreenRatio() * ratio);
-    Skin.button.fontSize = Mathf.RoundToInt(20 * ScreenHelper.GetScreenRatio() * ratio);
+    float fontScale = 0.8f;
+    Skin.label.fontSize = Mathf.RoundToInt(16 * ScreenHelper.GetScreenRatio() * fontScale);
+    Skin.button.fontSize = Mathf.RoundToInt(20 * ScreenHelper.GetScreenRatio() * fontScale);
   }
 
   private void Update() {

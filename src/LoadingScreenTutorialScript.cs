@@ -48,9 +48,9 @@ public class LoadingScreenTutorialScript : MonoBehaviour {
     this.ratio = ScreenHelper.GetScreenRatio();
     Skin.label.fontSize = Mathf.RoundToInt(20 * this.ratio);
 
-    float ratio = 0.8f;
-    Skin.label.fontSize = Mathf.RoundToInt(16 * ScreenHelper.GetScreenRatio() * ratio);
-    Skin.button.fontSize = Mathf.RoundToInt(20 * ScreenHelper.GetScreenRatio() * ratio);
+    float fontScale = 0.8f;
+    Skin.label.fontSize = Mathf.RoundToInt(16 * ScreenHelper.GetScreenRatio() * fontScale);
+    Skin.button.fontSize = Mathf.RoundToInt(20 * ScreenHelper.GetScreenRatio() * fontScale);
   }
 
   private void Update() {

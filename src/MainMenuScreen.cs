@@ -17,13 +17,13 @@ public class MainMenuScreen : MenuScreen
 
 	private float startTime;
 	public Texture2D texture;
-	private Texture2D i1, i2, i3;
+	private Texture2D i_tournament, i_training, i_friend;
 
 	public MainMenuScreen()
 	{
-		i1 = (Texture2D)Resources.Load("Icons/i_tournament", typeof(Texture2D));
-		i2 = (Texture2D)Resources.Load("Icons/i_training", typeof(Texture2D));
-		i3 = (Texture2D)Resources.Load("Icons/i_friend", typeof(Texture2D));
+		i_tournament = (Texture2D)Resources.Load("Icons/i_tournament", typeof(Texture2D));
+		i_training = (Texture2D)Resources.Load("Icons/i_training", typeof(Texture2D));
+		i_friend = (Texture2D)Resources.Load("Icons/i_friend", typeof(Texture2D));
 
 		// Args[0] is read as an int. The value 1 counts toward the share prompt and 2 counts
 		// toward the rate prompt. With no argument, the interstitial shows only when this is not
@@ -32,7 +32,7 @@ public class MainMenuScreen : MenuScreen
 		{
 			int counter = (int)ScreenManager.Args[0];
 		
-			if(counter==1){
+			if(counter==(int)MainMenuScreenScript.StateType.ONLINE){
 
 				// The counter is saved before it is compared, so the prompt fires once, on the
 				// second pass. Later passes show an ad instead.
@@ -97,14 +97,14 @@ public class MainMenuScreen : MenuScreen
 
 		GUILayout.Space(40 * ratio);
 
-		GUIContent content = new GUIContent ("ONLINE \nTournament", i1);
+		GUIContent content = new GUIContent ("ONLINE \nTournament", i_tournament);
 		if (GUILayout.Button (content, Menu.Instance.tournamentButtonStyle, GUILayout.Width(260 * ratio),GUILayout.Height(191 * ratio))){
 
 			// A null nick sends the player to profile creation before the tournament. An empty
 			// string is not null and goes straight to selection.
-			string s = PreferencesManager.PlayerDefinition.nick;
-			Debug.Log (s);
-			if (s == null) {
+			string nick = PreferencesManager.PlayerDefinition.nick;
+			Debug.Log (nick);
+			if (nick == null) {
 				NextScreen (new ProfileScreen (), this);
 			} else {
 				NextScreen (new TournamentSelectionScreen (), this);
@@ -130,15 +130,14 @@ public class MainMenuScreen : MenuScreen
 
 
 
-		GUIContent content = new GUIContent (" Training", i2);
-		GUIContent content2 = new GUIContent (" Match\n  with friend", i3);
+		GUIContent trainingContent = new GUIContent (" Training", i_training);
+		GUIContent friendContent = new GUIContent (" Match\n  with friend", i_friend);
 
-		if (GUILayout.Button (content2, Menu.Instance.friendButtonStyle, GUILayout.Width(260 * ratio),GUILayout.Height(90 * ratio))){
+		if (GUILayout.Button (friendContent, Menu.Instance.friendButtonStyle, GUILayout.Width(260 * ratio),GUILayout.Height(90 * ratio))){
 			NextScreen(new FriendScreen(),this);
 		}
 		GUILayout.Space(11 * ratio);
-		if (GUILayout.Button (content, Menu.Instance.trainingButtonStyle, GUILayout.Width(260 * ratio),GUILayout.Height(90 * ratio))){
-			object[] args = {};
+		if (GUILayout.Button (trainingContent, Menu.Instance.trainingButtonStyle, GUILayout.Width(260 * ratio),GUILayout.Height(90 * ratio))){
 			NextScreen(new TrainingScreen(),this);
 		}
 

@@ -29,8 +29,8 @@ public class OpponentScript : Photon.MonoBehaviour
 	Texture2D touchGuidingLineTexture;
 	bool controlling;
 	bool touchStartInside;
-	Texture2D lifeGreenTexture;
-	Texture2D lifeYellowTexture;
+	Texture2D specialIndicatorTexture;
+	Texture2D kickIndicatorTexture;
 
 	public float touchDeltaTime = 1f;
 
@@ -64,8 +64,8 @@ public class OpponentScript : Photon.MonoBehaviour
 		touchTexture = (Texture2D) Resources.Load("touch", typeof(Texture2D));
 		touchGuidingLineTexture = (Texture2D) Resources.Load("guiding_line", typeof(Texture2D));
 
-		lifeGreenTexture = Resources.Load("icons/indicator_special", typeof(Texture2D)) as Texture2D;
-		lifeYellowTexture = Resources.Load("icons/indicator_kick", typeof(Texture2D)) as Texture2D;
+		specialIndicatorTexture = Resources.Load("icons/indicator_special", typeof(Texture2D)) as Texture2D;
+		kickIndicatorTexture = Resources.Load("icons/indicator_kick", typeof(Texture2D)) as Texture2D;
 
 	}
 
@@ -119,10 +119,10 @@ public class OpponentScript : Photon.MonoBehaviour
 				// The force direction is a unit vector from the part to the target, so its size
 				// depends only on speed and not on distance.
 				float magnitude = Mathf.Sqrt((controllablePart.transform.position.x - cx) * (controllablePart.transform.position.x - cx) + (controllablePart.transform.position.y - cy) * (controllablePart.transform.position.y - cy));
-				float distanceX = -(controllablePart.transform.position.x - cx) / magnitude;
-				float distanceY = -(controllablePart.transform.position.y - cy) / magnitude;
+				float directionX = -(controllablePart.transform.position.x - cx) / magnitude;
+				float directionY = -(controllablePart.transform.position.y - cy) / magnitude;
 				
-				movement = new Vector2(speed.x * distanceX, speed.y * distanceY);
+				movement = new Vector2(speed.x * directionX, speed.y * directionY);
 				
 				controllablePart.GetComponent<Rigidbody2D>().AddForce(movement * 15);
 			}
@@ -213,12 +213,12 @@ public class OpponentScript : Photon.MonoBehaviour
 
 		if (!GameController.Instance.KicksDisabled && IsPlayerOfClient () && GameController.Instance.Player.isKickCharged ()) {
 			GUI.color = new Color (1f, 1f, 1f, Mathf.Abs (Mathf.Sin (Time.realtimeSinceStartup * 5)) * 0.7f + 0.3f);
-			GUI.DrawTexture (new Rect (headPosInPx.x - 40 * ratio, headPosInPx.y - 25 * ratio, 24 * ratio, 24 * ratio), lifeYellowTexture);
+			GUI.DrawTexture (new Rect (headPosInPx.x - 40 * ratio, headPosInPx.y - 25 * ratio, 24 * ratio, 24 * ratio), kickIndicatorTexture);
 		}
 
 		if (!GameController.Instance.SpecialsDisabled && IsPlayerOfClient() && GameController.Instance.SpecialSkill.Enabled){
 			GUI.color = new Color (1f, 1f, 1f, Mathf.Abs(Mathf.Sin(Time.realtimeSinceStartup * 5)) * 0.7f + 0.3f);
-			GUI.DrawTexture (new Rect (headPosInPx.x - 40 * ratio, headPosInPx.y + 5*ratio, 24 * ratio, 24 * ratio), lifeGreenTexture);
+			GUI.DrawTexture (new Rect (headPosInPx.x - 40 * ratio, headPosInPx.y + 5*ratio, 24 * ratio, 24 * ratio), specialIndicatorTexture);
 		}
 
 		GUI.color = new Color (1f, 1f, 1f, 1f);

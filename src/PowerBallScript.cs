@@ -26,9 +26,9 @@ public class PowerBallScript : MonoBehaviour
 		GameObject playerGameObject = GameController.Instance.PlayerGameObject;
 		ArrayList colliders = new ArrayList( playerGameObject.GetComponentsInChildren<Collider2D>( ) );
 
-		GameObject opponentGameObject = GameObject.Find( "Car" );
-		if ( opponentGameObject != null ) {
-			Collider2D[] carColliders = opponentGameObject.GetComponentsInChildren<Collider2D>( );
+		GameObject carGameObject = GameObject.Find( "Car" );
+		if ( carGameObject != null ) {
+			Collider2D[] carColliders = carGameObject.GetComponentsInChildren<Collider2D>( );
 			foreach ( Collider2D collider in carColliders )
 			{
 				Physics2D.IgnoreCollision( collider, this.gameObject.GetComponent<Collider2D>( ), true );

@@ -14,14 +14,14 @@ public class CarScript : MonoBehaviour {
 
         Collider2D[] boundaries = bs.GetComponents<Collider2D>();
 
-        foreach (Collider2D bc in colliders) {
+        foreach (Collider2D carCollider in colliders) {
             int i = 0;
-            foreach (Collider2D b in boundaries) {
+            foreach (Collider2D boundaryCollider in boundaries) {
                 i++;
                 // The fourth collider on Boundaries is the right wall only if BoundaryScript's
                 // Awake added the first colliders there.
                 if (i == 4) {
-                    Physics2D.IgnoreCollision(bc, b);
+                    Physics2D.IgnoreCollision(carCollider, boundaryCollider);
                 }
             }
         }

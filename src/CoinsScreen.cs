@@ -203,7 +203,7 @@ public class CoinsScreen : MenuScreen
 	/// Any completed login shares at once, including one started somewhere else while this screen
 	/// is subscribed.
 	/// </summary>
-	private void onLoginFinished(UserProfile userProfileJson, string payload) {
+	private void onLoginFinished(UserProfile userProfile, string payload) {
 		shareGameLinkOnFacebook();
 	}
 	

@@ -71,23 +71,23 @@ public class ColorScreen : MenuScreen
 		GUILayout.Space(10 * ratio);
 		GUILayout.Label(string.Empty, Menu.Instance.emptyStyle, GUILayout.Height(57 * ratio));
 		
-		Vector2 pos1 = playerDef.fillClrPos + clrSpacePos1;
+		Vector2 fillPos = playerDef.fillClrPos + clrSpacePos1;
 		GUI.DrawTexture(clrSpaceRect1, clrSpaceTexture);
 		// The fill marker scales with ratio, as the outline marker below does.
-		GUI.DrawTexture(new Rect(pos1.x - 5 * ratio, pos1.y - 5 * ratio, 10 * ratio, 10 * ratio), clrSpaceRing);
+		GUI.DrawTexture(new Rect(fillPos.x - 5 * ratio, fillPos.y - 5 * ratio, 10 * ratio, 10 * ratio), clrSpaceRing);
 		Vector2 mousePos = Event.current.mousePosition;
 		Event e = Event.current;
 		if (clrSpaceInRect1.Contains(e.mousePosition) && e.isMouse == true)
 		{
-			float multi1w = (float)(clrSpaceTexture.width) / 260f / ratio;
-			float multi1h = (float)(clrSpaceTexture.height) / 124f / ratio;
-			Vector2 pos2 = mousePos - clrSpacePos1;
+			float texScaleX = (float)(clrSpaceTexture.width) / 260f / ratio;
+			float texScaleY = (float)(clrSpaceTexture.height) / 124f / ratio;
+			Vector2 fillClickPos = mousePos - clrSpacePos1;
 			// Screen offsets are scaled to texture pixels and the row is flipped, because GUI y
 			// grows downward and texture rows count from the bottom; at ratio 1 with a 520 by 248
 			// texture, a click at (100, 50) reads pixel (200, 147).
-			Color pix = clrSpaceTexture.GetPixel((int)(multi1w * pos2.x), clrSpaceTexture.height - (int)(multi1h * pos2.y) - 1);
+			Color pix = clrSpaceTexture.GetPixel((int)(texScaleX * fillClickPos.x), clrSpaceTexture.height - (int)(texScaleY * fillClickPos.y) - 1);
 			playerDef.fillClr = pix;
-			playerDef.fillClrPos = pos2;
+			playerDef.fillClrPos = fillClickPos;
 			playerGameObject.SendMessage("SetFillColor", playerDef.fillClr);
 		}
 		
@@ -111,12 +111,12 @@ public class ColorScreen : MenuScreen
 		// Any mouse event inside the field picks a colour, so dragging updates it continuously.
 		if (clrSpaceInRect2.Contains(e.mousePosition) && e.isMouse == true)
 		{
-			float multi1w = (float)(clrSpaceTexture.width) / 260f / ratio;
-			float multi1h = (float)(clrSpaceTexture.height) / 124f / ratio;
-			Vector2 pos22 = mousePos - clrSpacePos2;
-			Color pix = clrSpaceTexture.GetPixel((int)(multi1w * pos22.x), clrSpaceTexture.height - (int)(multi1h * pos22.y) - 1);
+			float texScaleX = (float)(clrSpaceTexture.width) / 260f / ratio;
+			float texScaleY = (float)(clrSpaceTexture.height) / 124f / ratio;
+			Vector2 outlineClickPos = mousePos - clrSpacePos2;
+			Color pix = clrSpaceTexture.GetPixel((int)(texScaleX * outlineClickPos.x), clrSpaceTexture.height - (int)(texScaleY * outlineClickPos.y) - 1);
 			playerDef.outlineClr = pix;
-			playerDef.outlineClrPos = pos22;
+			playerDef.outlineClrPos = outlineClickPos;
 			playerGameObject.SendMessage("SetOutlineColor", playerDef.outlineClr);
 		}
 	}

@@ -42,8 +42,8 @@ public class DefenseHitManager : MonoBehaviour
             return;
         }
 
-        Rigidbody2D rb1 = contact.collider.GetComponent<Rigidbody2D>();
-        Rigidbody2D rb2 = contact.otherCollider.GetComponent<Rigidbody2D>();
+        Rigidbody2D defenderBody = contact.collider.GetComponent<Rigidbody2D>();
+        Rigidbody2D attackerBody = contact.otherCollider.GetComponent<Rigidbody2D>();
 
         Vector2 vectorForce = collision.contacts[0].normal;
 
@@ -51,11 +51,11 @@ public class DefenseHitManager : MonoBehaviour
         // is dropped silently.
         try
         {
-            int idAttacker = System.Convert.ToInt32(rb2.tag);
-            int idDefender = System.Convert.ToInt32(rb1.tag);
+            int idAttacker = System.Convert.ToInt32(attackerBody.tag);
+            int idDefender = System.Convert.ToInt32(defenderBody.tag);
             // Every body contact is reported with the small force, and the attacker is the other
             // collider's body.
-            HitManager.Instance.SendMessage("Hit", new object[] { rb2, vectorForce, SMALL_HIT, false, idAttacker, idDefender, rb1 });
+            HitManager.Instance.SendMessage("Hit", new object[] { attackerBody, vectorForce, SMALL_HIT, false, idAttacker, idDefender, defenderBody });
         }
         catch
         {

@@ -8,7 +8,7 @@ public class FPSScript : MonoBehaviour {
     float accum = 0f;
     int frames = 0;
     float timeleft;
-    string format = string.Empty;
+    string fpsText = string.Empty;
 
 	// Use this for initialization
 	void Start () {
@@ -27,7 +27,7 @@ public class FPSScript : MonoBehaviour {
             // This is the mean of per-frame rates: frames of 0.01 s and 0.03 s average to about
             // 66.67, not 50.
             float fps = accum / frames;
-            format = System.String.Format("{0:F2} FPS", fps);
+            fpsText = System.String.Format("{0:F2} FPS", fps);
             timeleft = updateInterval;
             accum = 0f;
             frames = 0;
@@ -36,6 +36,6 @@ public class FPSScript : MonoBehaviour {
 
 
     void OnGUI() {
-        GUI.Label(new Rect(0f, 0f, 100f, 100f), format);
+        GUI.Label(new Rect(0f, 0f, 100f, 100f), fpsText);
     }
 }

@@ -202,11 +202,11 @@ public class GLPlayer
 
 
 		// selectedHat must be set here; a null hat throws.
-		float hatSkillImprovedAmount = incomingHitPower *(1- (selectedHat.skillImprovedAmount/100));
-		float glovesSkillImprovedAmountPower = incomingHitPower *(1+  ((glovesSkillImprovedAmount))/100);
+		float hitPowerAfterHat = incomingHitPower *(1- (selectedHat.skillImprovedAmount/100));
+		float hitPowerAfterGloves = incomingHitPower *(1+  ((glovesSkillImprovedAmount))/100);
 		
 		// The hat takes its percent off the hit and the attacker's gloves add theirs.
-		incomingHitPower = hatSkillImprovedAmount + glovesSkillImprovedAmountPower - incomingHitPower;
+		incomingHitPower = hitPowerAfterHat + hitPowerAfterGloves - incomingHitPower;
 
 		life -= incomingHitPower;		
 		// Life never goes below zero. Reaching zero disables control and marks the player dead,

@@ -900,8 +900,8 @@ public class GameController : Photon.MonoBehaviour
   		// it is not.
   		playersGameObjects.TryGetValue(player.PlayerId, out go);	
 		go.SendMessage("SetInvisible");	
-		GameObject go1 = CFX_SpawnSystem.GetNextObject(invisibilityEffect, true);
-		go1.transform.position = new Vector3(player.Position.x,player.Position.y,-5);
+		GameObject effect = CFX_SpawnSystem.GetNextObject(invisibilityEffect, true);
+		effect.transform.position = new Vector3(player.Position.x,player.Position.y,-5);
 	}
 	
 	/// <summary>

@@ -457,15 +457,15 @@ public class GameControllerSingleplayer : GameController
 
     public override GameObject FirePowerBall(GLPlayer player)
     {
-        GameObject powerBallPrefab = (GameObject)Instantiate(Resources.Load("PowerBall", typeof(GameObject)), player.Position,
+        GameObject powerBall = (GameObject)Instantiate(Resources.Load("PowerBall", typeof(GameObject)), player.Position,
                     default(Quaternion));
 
         GameObject go = null;
         playersGameObjects.TryGetValue(player.PlayerId, out go);
 
-        go.SendMessage("PowerBallBlown", powerBallPrefab);
+        go.SendMessage("PowerBallBlown", powerBall);
 
-        return powerBallPrefab;
+        return powerBall;
     }
 
     public override void DestroyPowerBall(GameObject powerBall)

@@ -24,9 +24,9 @@ public class HitManager : Photon.MonoBehaviour {
         {
             ArrayList rigidBodiesAL = new ArrayList(gameObject.GetComponentsInChildren<Rigidbody2D>());
 
-            foreach (Rigidbody2D obj in rigidBodiesAL)
+            foreach (Rigidbody2D body in rigidBodiesAL)
             {
-                rigidBodies.Add(System.Convert.ToInt32(obj.tag), obj);
+                rigidBodies.Add(System.Convert.ToInt32(body.tag), body);
             }
 
             isPlayer = true;
@@ -35,7 +35,7 @@ public class HitManager : Photon.MonoBehaviour {
     
     private void Hit(object[] args)
     {
-        Rigidbody2D head = (Rigidbody2D)args[0];
+        Rigidbody2D player1Body = (Rigidbody2D)args[0];
         Vector2 direction = (Vector2)args[1];
         float strength = (float)args[2];
         bool player1Hit = (bool)args[3];
@@ -55,14 +55,14 @@ public class HitManager : Photon.MonoBehaviour {
             return;
 
         if (!player1.untouchable || !player1Hit)
-            head.AddForce(new Vector2(direction.x * strength, direction.y * strength), ForceMode2D.Impulse);
+            player1Body.AddForce(new Vector2(direction.x * strength, direction.y * strength), ForceMode2D.Impulse);
 
         if (player1Hit)
         {
             if (!player1.untouchable)
             {
                 player1.applyDamage(player2.HitLvl, 1, player2.Combo, player2.SelectedGloves.skillImprovedAmount, player2.IsKicking);
-                gameController.IncommingHit(player1.PlayerId, head.position, player2.IsKicking);
+                gameController.IncommingHit(player1.PlayerId, player1Body.position, player2.IsKicking);
                 
                 gameController.UpdatePlayerLife(player1.PlayerId, player1.Life);
                 gameController.Report.incommingHits++;
@@ -102,7 +102,7 @@ public class HitManager : Photon.MonoBehaviour {
                 else
                 {
                     gameController.Report.defenseHits++;
-                    gameController.DefenseHit(head.position);
+                    gameController.DefenseHit(player1Body.position);
                 }
             }
         }
@@ -112,10 +112,10 @@ public class HitManager : Photon.MonoBehaviour {
 
     private bool recentlyHit(int player1, int player2)
     {
-        Vector2 hit2 = new Vector2(player1, player2);
+        Vector2 hitPair = new Vector2(player1, player2);
         float lastHit = 0;
 
-        recentHits.TryGetValue(hit2, out lastHit);
+        recentHits.TryGetValue(hitPair, out lastHit);
 
         if (Time.time - lastHit < 0.5f)
         {
@@ -131,15 +131,15 @@ public class HitManager : Photon.MonoBehaviour {
     private void updateRecentHits(int player1, int player2)
     {
         recentHitTime = Time.time;
-        Vector2 hit2 = new Vector2(player1, player2);
+        Vector2 hitPair = new Vector2(player1, player2);
 
-        if(recentHits.ContainsKey(hit2))
+        if(recentHits.ContainsKey(hitPair))
         {
-            recentHits[hit2] = Time.time;
+            recentHits[hitPair] = Time.time;
         }
         else
         {
-            recentHits.Add(hit2, Time.time);
+            recentHits.Add(hitPair, Time.time);
         }
     }
 

@@ -25,12 +25,12 @@ public class IncommingHitManager : MonoBehaviour {
 		if (GameController.Instance == null || GameController.Instance.Player.PlayerId > 1)
 			return;
 		
-		Collider2D myCollider = collision.collider;
+		Collider2D otherCollider = collision.collider;
 		
 		ContactPoint2D contact = collision.contacts [0];
 		
 		// Obstacle contacts only bump the report counter and never reach the hit pipeline.
-		if (myCollider.tag.Equals ("Obstacle")) {
+		if (otherCollider.tag.Equals ("Obstacle")) {
 			GameController.Instance.Report.obstaclesHit += 1;
 			return;
 		}

@@ -54,10 +54,10 @@ public class MainMenuScreen2 : MenuScreen
 	{
 		if (GUILayout.Button("Online Tournament", GUILayout.Width(200), GUILayout.Height(100)))
 		{
-			string nameID = PreferencesManager.PlayerDefinition.nick;
-				Debug.Log(nameID);
+			string nick = PreferencesManager.PlayerDefinition.nick;
+				Debug.Log(nick);
 				// A player without a nickname must create a profile before entering a tournament.
-				if(nameID == null){
+				if(nick == null){
 					NextScreen(new ProfileScreen(), this);
 				}
 				else{

@@ -42,7 +42,7 @@ public class MenuNavigator : MonoBehaviour {
     /// Loads a prefab by name from a Resources folder; the name must match the asset exactly.
     /// </summary>
     void InstantiateScreen(string screenName){
-    	GameObject mainMenu = (GameObject)Instantiate(Resources.Load(screenName,typeof(GameObject)));
+    	GameObject screen = (GameObject)Instantiate(Resources.Load(screenName,typeof(GameObject)));
     }
   
 

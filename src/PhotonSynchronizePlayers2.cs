@@ -139,18 +139,18 @@ public class PhotonSynchronizePlayers2 : Photon.MonoBehaviour {
 			int receivedId = (int)stream.ReceiveNext();
 			float delay = (float)stream.ReceiveNext();
 			foreach (Rigidbody2D part in partsRigidbodies) {
-				Vector2 p = Vector2.zero;
-				float q = 0;
+				Vector2 position = Vector2.zero;
+				float angle = 0;
 				
-				p = (Vector2)stream.ReceiveNext();
-				q = (float)stream.ReceiveNext();
+				position = (Vector2)stream.ReceiveNext();
+				angle = (float)stream.ReceiveNext();
 
-				Vector3 correctPos = new Vector3(p.x, p.y, 9f);
+				Vector3 correctPos = new Vector3(position.x, position.y, 9f);
 
 				receivedPositions[i] = correctPos;
 				
-				if (q != 0){
-					receivedQuaternions[i] = Quaternion.Euler(new Vector3(0, 0, q));
+				if (angle != 0){
+					receivedQuaternions[i] = Quaternion.Euler(new Vector3(0, 0, angle));
 				} else {
 					receivedQuaternions[i] = part.transform.rotation;
 				}

@@ -89,20 +89,20 @@ public class PhotonSynchronizePlayersSimple : Photon.MonoBehaviour {
 
 			int c=0;
 			foreach (Rigidbody2D part in partsRigidbodies) {
-				Vector2 p = Vector2.zero;
-				float q = 0;
+				Vector2 position = Vector2.zero;
+				float angle = 0;
 				
-				p = (Vector2)stream.ReceiveNext();
-				q = (float)stream.ReceiveNext();
+				position = (Vector2)stream.ReceiveNext();
+				angle = (float)stream.ReceiveNext();
 
-				Vector3 correctPos = new Vector3(p.x, p.y, 9f);
+				Vector3 correctPos = new Vector3(position.x, position.y, 9f);
 
 				syncStartPosition[c] = part.transform.position;
 				syncEndPosition[c] = correctPos;
 
 				syncStartQuaternion[c] = part.transform.rotation;
-				if (q != 0){
-					syncEndQuaternion[c] = Quaternion.Euler(new Vector3(0, 0, q));
+				if (angle != 0){
+					syncEndQuaternion[c] = Quaternion.Euler(new Vector3(0, 0, angle));
 				} else {
 					syncEndQuaternion[c] = part.transform.rotation;
 				}

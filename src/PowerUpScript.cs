@@ -37,15 +37,15 @@ public class PowerUpScript : MonoBehaviour
 		Debug.Log( "POWER UP" + rb.tag );
 
 		// Get player id
-		int aux = System.Convert.ToInt32( rb.tag );
+		int playerId = System.Convert.ToInt32( rb.tag );
 
 		// Get player game object
-		GameObject plog = null;
-		GameController.Instance.PlayersGameObjects.TryGetValue( aux, out plog );
+		GameObject playerGameObject = null;
+		GameController.Instance.PlayersGameObjects.TryGetValue( playerId, out playerGameObject );
 
 		// Get player
 		GLPlayer plr = null;
-		GameController.Instance.Players.TryGetValue( aux, out plr );
+		GameController.Instance.Players.TryGetValue( playerId, out plr );
 
 		taken = true;
 

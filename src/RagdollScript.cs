@@ -539,17 +539,17 @@ public class RagdollScript : Photon.MonoBehaviour
         shortsFLeft.sprite = SpriteHelper.LoadSpriteByName( "shorts", ""+id+"_l" );                   
 
         // Middle artwork
-        SpriteRenderer shorts1 = GameObject.Find( name+"/Body/ShortsO" ).GetComponent<SpriteRenderer>();
+        SpriteRenderer shortsOMiddle = GameObject.Find( name+"/Body/ShortsO" ).GetComponent<SpriteRenderer>();
         // These two ids reuse their left-leg sprite for the body's outer shorts layer.
         if( id == 3041 || id == 3045 )
         {
-            shorts1.sprite = SpriteHelper.LoadSpriteByName( "shorts", ""+id+"_l" );           
+            shortsOMiddle.sprite = SpriteHelper.LoadSpriteByName( "shorts", ""+id+"_l" );           
         } else {
-            shorts1.sprite = SpriteHelper.LoadSpriteByName( "shorts", ""+id+"_m" );
+            shortsOMiddle.sprite = SpriteHelper.LoadSpriteByName( "shorts", ""+id+"_m" );
         }     
         
-        SpriteRenderer shorts2 = GameObject.Find( name+"/Body/ShortsF" ).GetComponent<SpriteRenderer>();
-        shorts2.sprite = SpriteHelper.LoadSpriteByName( "shorts", ""+id+"_m" );           
+        SpriteRenderer shortsFMiddle = GameObject.Find( name+"/Body/ShortsF" ).GetComponent<SpriteRenderer>();
+        shortsFMiddle.sprite = SpriteHelper.LoadSpriteByName( "shorts", ""+id+"_m" );           
     }
 
     // Life changed

@@ -60,7 +60,7 @@ public class ShareWindow: BaseWindow
 		}
 	}
 	
-	private void onLoginFinished(UserProfile userProfileJson, string payload) {
+	private void onLoginFinished(UserProfile userProfile, string payload) {
 		shareGameLinkOnFacebook();
 	}
 	

@@ -18,29 +18,29 @@ public class SpecialSkillScript : MonoBehaviour
         // object with its owner's id in its own Awake.
         int id = Convert.ToInt32(gameObject.tag);
 
-        GLPlayer p = null;
-        GameController.Instance.Players.TryGetValue(id, out p);
+        GLPlayer owner = null;
+        GameController.Instance.Players.TryGetValue(id, out owner);
 
-        if (p == null)
+        if (owner == null)
         {
             return;
         }
 
-        int skillId = p.SpecialSkillId;
-        int specialLvl = p.SpecialLvl;
+        int skillId = owner.SpecialSkillId;
+        int specialLvl = owner.SpecialLvl;
 
         // Skill ids 0 to 2 map to power ball, shield and invisible; any other id leaves no skill,
         // so Fire and Update do nothing.
         switch (skillId)
         {
             case 0:
-                specialSkillActivator = new GLSpecialSkillPowerBall(specialLvl, p);
+                specialSkillActivator = new GLSpecialSkillPowerBall(specialLvl, owner);
                 break;
             case 1:
-                specialSkillActivator = new GLSpecialSkillShield(specialLvl, p);
+                specialSkillActivator = new GLSpecialSkillShield(specialLvl, owner);
                 break;
             case 2:
-                specialSkillActivator = new GLSpecialSkillInvisible(specialLvl, p);
+                specialSkillActivator = new GLSpecialSkillInvisible(specialLvl, owner);
                 break;
         }
 

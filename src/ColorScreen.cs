@@ -79,8 +79,8 @@ public class ColorScreen : MenuScreen
 		Event e = Event.current;
 		if (clrSpaceInRect1.Contains(e.mousePosition) && e.isMouse == true)
 		{
-			float texScaleX = (float)(clrSpaceTexture.width) / 260f / ratio;
-			float texScaleY = (float)(clrSpaceTexture.height) / 124f / ratio;
+			float texScaleX = clrSpaceTexture.width / 260f / ratio;
+			float texScaleY = clrSpaceTexture.height / 124f / ratio;
 			Vector2 fillClickPos = mousePos - clrSpacePos1;
 			// Screen offsets are scaled to texture pixels and the row is flipped, because GUI y
 			// grows downward and texture rows count from the bottom; at ratio 1 with a 520 by 248
@@ -111,8 +111,8 @@ public class ColorScreen : MenuScreen
 		// Any mouse event inside the field picks a colour, so dragging updates it continuously.
 		if (clrSpaceInRect2.Contains(e.mousePosition) && e.isMouse == true)
 		{
-			float texScaleX = (float)(clrSpaceTexture.width) / 260f / ratio;
-			float texScaleY = (float)(clrSpaceTexture.height) / 124f / ratio;
+			float texScaleX = clrSpaceTexture.width / 260f / ratio;
+			float texScaleY = clrSpaceTexture.height / 124f / ratio;
 			Vector2 outlineClickPos = mousePos - clrSpacePos2;
 			Color pix = clrSpaceTexture.GetPixel((int)(texScaleX * outlineClickPos.x), clrSpaceTexture.height - (int)(texScaleY * outlineClickPos.y) - 1);
 			playerDef.outlineClr = pix;

@@ -106,8 +106,7 @@ public class ComputerScript : MonoBehaviour
         {
             return;
         }
-        float time = Time.time;
-        lastActionTime = time;
+        lastActionTime = Time.time;
         Vector2 opponentBodyPosition = new Vector2(opponentBodyRigidBody.position.x, opponentBodyRigidBody.position.y);
         // An invisible opponent is replaced by the origin as the target, so the computer heads for
         // the level centre.

@@ -20,7 +20,7 @@ public class GLRewardCalculator
 			reward = 1;
 		}
 
-		reward *= Mathf.RoundToInt (5f * (float)(level));
+		reward *= Mathf.RoundToInt (5f * level);
 
 		return reward;
 	}
@@ -43,7 +43,7 @@ public class GLRewardCalculator
 				xp=1;
 			}
 			
-			xp = xp * Mathf.RoundToInt(5f * (float)(level))*2;
+			xp = xp * Mathf.RoundToInt(5f * level)*2;
 		}
 
 		return xp;

@@ -106,8 +106,7 @@ public class GameControllerMultiplayer : GameController
 
         if (this.report.won)
         {
-            object[] args = new object[] { 2 };
-            ScreenManager.LoadLevel("Menu", args);
+            ScreenManager.LoadLevel("Menu", new object[] { 2 });
         }
         else
         {

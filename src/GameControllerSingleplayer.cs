@@ -44,8 +44,7 @@ public class GameControllerSingleplayer : GameController
         // playerGameObject below.
         Ready();
 
-        SpecialSkillScript s = playerGameObject.GetComponent<SpecialSkillScript>();
-        specialSkill = s.SpecialSkillActivator;
+        specialSkill = playerGameObject.GetComponent<SpecialSkillScript>().SpecialSkillActivator;
 
         finishWindow = new TrainingFinishWindow(new Rect(Screen.width / 2 - 275 * ratio, Screen.height / 2 - 139 * ratio,
             550 * ratio, 278 * ratio), this);

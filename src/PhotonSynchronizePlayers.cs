@@ -163,9 +163,7 @@ public class PhotonSynchronizePlayers : Photon.MonoBehaviour {
 				angle = (float)stream.ReceiveNext();
 
 				// Z is fixed at 9 for every received part.
-				Vector3 correctPos = new Vector3(position.x, position.y, 9f);
-
-				receivedPositions[i] = correctPos;
+				receivedPositions[i] = new Vector3(position.x, position.y, 9f);
 				
 				// Zero rotation is read as missing and keeps the local rotation.
 				if (angle != 0){

@@ -145,9 +145,7 @@ public class PhotonSynchronizePlayers2 : Photon.MonoBehaviour {
 				position = (Vector2)stream.ReceiveNext();
 				angle = (float)stream.ReceiveNext();
 
-				Vector3 correctPos = new Vector3(position.x, position.y, 9f);
-
-				receivedPositions[i] = correctPos;
+				receivedPositions[i] = new Vector3(position.x, position.y, 9f);
 				
 				if (angle != 0){
 					receivedQuaternions[i] = Quaternion.Euler(new Vector3(0, 0, angle));

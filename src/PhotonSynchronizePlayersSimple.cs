@@ -95,10 +95,8 @@ public class PhotonSynchronizePlayersSimple : Photon.MonoBehaviour {
 				position = (Vector2)stream.ReceiveNext();
 				angle = (float)stream.ReceiveNext();
 
-				Vector3 correctPos = new Vector3(position.x, position.y, 9f);
-
 				syncStartPosition[c] = part.transform.position;
-				syncEndPosition[c] = correctPos;
+				syncEndPosition[c] = new Vector3(position.x, position.y, 9f);
 
 				syncStartQuaternion[c] = part.transform.rotation;
 				if (angle != 0){

@@ -45,8 +45,7 @@ public class PowerBallScript : MonoBehaviour
 		// Scale lerp
 		if ( ( scale < this.size ) && lerpCoef < 1 )
 		{
-			Vector3 lerpSizeVector = Vector3.Lerp( oldScaleVector, scaleVector, lerpCoef );
-			this.gameObject.transform.localScale = lerpSizeVector;
+			this.gameObject.transform.localScale = Vector3.Lerp( oldScaleVector, scaleVector, lerpCoef );
 		}
 	}
 

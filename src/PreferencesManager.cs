@@ -55,8 +55,7 @@ public static class PreferencesManager
         }
         xml = Decrypt(xml);
         XmlSerializer serializer = new XmlSerializer(typeof (PlayerDefinition));
-        PlayerDefinition playerDefinition = serializer.Deserialize(new StringReader(xml)) as PlayerDefinition;
-        return playerDefinition;
+        return serializer.Deserialize(new StringReader(xml)) as PlayerDefinition;
     }
 
     public static void SaveMultiplayerTournamentProgress(MultiplayerTournamentProgress tournament)
@@ -88,8 +87,7 @@ public static class PreferencesManager
         }
         xml = Decrypt(xml);
         XmlSerializer serializer = new XmlSerializer(typeof (MultiplayerTournamentProgress));
-        MultiplayerTournamentProgress progress = serializer.Deserialize(new StringReader(xml)) as MultiplayerTournamentProgress;
-        return progress;
+        return serializer.Deserialize(new StringReader(xml)) as MultiplayerTournamentProgress;
     }
 
     public static MultiplayerTournamentProgress LoadMultiplayerOverallTournamentProgress()
@@ -103,8 +101,7 @@ public static class PreferencesManager
         }
         xml = Decrypt(xml);
         XmlSerializer serializer = new XmlSerializer(typeof (MultiplayerTournamentProgress));
-        MultiplayerTournamentProgress progress = serializer.Deserialize(new StringReader(xml)) as MultiplayerTournamentProgress;
-        return progress;
+        return serializer.Deserialize(new StringReader(xml)) as MultiplayerTournamentProgress;
     }
 
     public static MultiplayerTournamentProgress LoadSingleplayerOverallProgress()
@@ -117,8 +114,7 @@ public static class PreferencesManager
         }
         xml = Decrypt(xml);
         XmlSerializer serializer = new XmlSerializer(typeof (MultiplayerTournamentProgress));
-        MultiplayerTournamentProgress progress = serializer.Deserialize(new StringReader(xml)) as MultiplayerTournamentProgress;
-        return progress;
+        return serializer.Deserialize(new StringReader(xml)) as MultiplayerTournamentProgress;
     }
 
 
@@ -132,8 +128,7 @@ public static class PreferencesManager
         }
         xml = Decrypt(xml);
         XmlSerializer serializer = new XmlSerializer(typeof (AchievementState));
-        AchievementState state = serializer.Deserialize(new StringReader(xml)) as AchievementState;
-        return state;
+        return serializer.Deserialize(new StringReader(xml)) as AchievementState;
     }
 
     public static void SaveLastAchievementState(AchievementState state)

@@ -50,8 +50,7 @@ public class ProfileScreen : MenuScreen
 			
 			// Overwrites any saved tournament progress with a new one at 0, so pressing Continue
 			// again resets progress.
-			MultiplayerTournamentProgress prog = new MultiplayerTournamentProgress(0);
-			PreferencesManager.SaveMultiplayerTournamentProgress(prog);
+			PreferencesManager.SaveMultiplayerTournamentProgress(new MultiplayerTournamentProgress(0));
 			
 			NextScreen(new TournamentSelectionScreen(), new MainMenuScreen());
 		}

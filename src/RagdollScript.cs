@@ -257,8 +257,7 @@ public class RagdollScript : Photon.MonoBehaviour
         // Get distances for distance joints
         foreach ( SpringJoint2D distanceJoint in partsDistanceJoints )
         {
-            float distance = distanceJoint.distance;
-            distancesDistanceJoints.Add( distance );
+            distancesDistanceJoints.Add( distanceJoint.distance );
         }
     }
 

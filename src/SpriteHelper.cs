@@ -23,8 +23,7 @@ public class SpriteHelper {
         try
         {
             // A missing name gives index -1, which throws and is turned into a null return.
-            Sprite sprite = sprites[Array.IndexOf(spritesNames, name.ToLower())];
-            return sprite;
+            return sprites[Array.IndexOf(spritesNames, name.ToLower())];
         }
         catch (Exception)
         {

@@ -162,7 +162,7 @@ public class TournamentProgressScreen : MenuScreen {
 		GUILayout.BeginHorizontal();
 
 		if (!t.Unlocked) {
-			GUILayout.Label(i_lock as Texture, Menu.Instance.frameStyle, GUILayout.Width(57 * ratio), GUILayout.Height(57 * ratio));
+			GUILayout.Label(i_lock, Menu.Instance.frameStyle, GUILayout.Width(57 * ratio), GUILayout.Height(57 * ratio));
 			GUILayout.Space(10 * ratio);
 		}
 
@@ -240,7 +240,7 @@ public class TournamentProgressScreen : MenuScreen {
 
 			title += gameReport.won ? "W" : "L";
 
-			GUIContent content = new GUIContent("", (gameReport.won ? i_match_won : i_match_lost) as Texture2D);
+			GUIContent content = new GUIContent("", gameReport.won ? i_match_won : i_match_lost);
 			GUILayout.Label(content, style, GUILayout.Width(28 * ratio), GUILayout.Height(28 * ratio));
 
 			if (idx < t.Matches) {
@@ -255,7 +255,7 @@ public class TournamentProgressScreen : MenuScreen {
 		for (;idx <= t.Matches; idx++) {
 			title += "?";
 
-			GUIContent content = new GUIContent("", i_match_unknown as Texture2D);
+			GUIContent content = new GUIContent("", i_match_unknown);
 			GUILayout.Label(content, style, GUILayout.Width(28 * ratio), GUILayout.Height(28 * ratio));
 
 			if (idx < t.Matches) {
